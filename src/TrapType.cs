@@ -1,0 +1,7 @@
+/// <summary>
+/// Trap kinds: only one, Trap, is defined.
+/// </summary>
+public enum TrapType
+{
+    Trap,
+}
