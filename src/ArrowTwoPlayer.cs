@@ -62,7 +62,7 @@ public class ArrowTwoPlayer : ArrowControl
          
         // The left side keeps the existing y angle, so an arrow that is mirrored by a y rotation
         // stays mirrored. The right side forces y to 0.
-        if (mCharType == CHAR_TYPE.LEFT)
+        if (mCharType == CHAR_TYPE.PLAYER)
         {
             if (rig.velocity != Vector2.zero && mIsRotation)
             {

@@ -153,7 +153,7 @@ public class BowControl : MonoBehaviour
 		{
 			base.gameObject.SetActive(false);
 		}
-		if (character.state == CHAR_STATE.FREEZE || character.state == CHAR_STATE.DIE || ((GameManager.Instance.gameState != GAME_STATE.PLAY && GameManager.Instance.gameState != GAME_STATE.IDLE) && GameManager.Instance.gameState != GAME_STATE.TUTORIAL))
+		if (character.state == CHAR_STATE.FREEZE || character.state == CHAR_STATE.DEAD || ((GameManager.Instance.gameState != GAME_STATE.PLAYING && GameManager.Instance.gameState != GAME_STATE.IDLE) && GameManager.Instance.gameState != GAME_STATE.TUTORIAL))
 		{
 			return;
 		}

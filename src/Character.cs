@@ -271,7 +271,7 @@ public class Character : CharacterBase
                 PathologicalGames.PoolManager.Pools["Pool"].Despawn(transform);
                     } else
             {
-                if (GameManager.Instance.gameState == GameState.Playing)
+                if (GameManager.Instance.gameState == GAME_STATE.PLAYING)
                 {
                     GameManager.Instance.ShowPanelRevive();
                 }
@@ -291,7 +291,7 @@ public class Character : CharacterBase
         }
         bowControl.gameObject.transform.SetParent(leftArm.transform);
         bowControl.transform.localPosition = bowPosOrg;
-        if (GameManager.Instance.gameState != GameState.Playing)
+        if (GameManager.Instance.gameState != GAME_STATE.PLAYING)
         {
             ResetListArrowItem();
         }

@@ -2,90 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum CHAR_STATE
-{
-    NORMAL,
-    DEAD,
-    FIRE,
-    POSION,
-    FREEZE,
-    BANZAI,
-    CRYING,
-    SHY,
-    ANGRY,
-    KISSING,
-    HURT,
-    WIN
-}
-public enum TYPE_COLLISION
-{
-    NONE,
-    HEAD,
-    LEFT_HAND,
-    LEFT_HAND1,
-    LEFT_FINGER,
-    RIGHT_HAND,
-    RIGHT_HAND1,
-    RIGHT_FINGER,
-    BODY,
-    RIGHT_LEG,
-    RIGHT_LEG_BOT,
-    RIGHT_FOOT,
-    LEFT_LEG,
-    LEFT_LEG_BOT,
-    LEFT_FOOT
-}
-
-public enum CHAR_TYPE
-{
-    SPEC      = 0,
-    MEMBERS   = 1,
-    USA       = 2,
-    BR        = 3,
-    AR        = 4,
-    CAN       = 5,
-    DE        = 6,
-    FR        = 7,
-    IT        = 8,
-    TR        = 9,
-    ES        = 10,
-    PE        = 11,
-    UK        = 12,
-    CN        = 13,
-    RU        = 14,
-    SV        = 15,
-    IN        = 16,
-    JP        = 17,
-    KO        = 18,
-    MX        = 19,
-    MA        = 20,
-    KE        = 21,
-    EG        = 22,
-    NG        = 23,
-    ZA        = 24,
-    AE        = 25,
-    CO        = 26,
-    BAYARIM   = 27,
-    FENER     = 28,
-    GALA      = 29,
-    BJK       = 30,
-    MIL       = 31,
-    BAR       = 32,
-    REM       = 33,
-    BOC       = 34,
-    EMI       = 35,
-    REA       = 36,
-    FIO       = 37,
-    RMA       = 38,
-    ATM       = 39,
-    MCI       = 40,
-    ARS       = 41,
-    JUV       = 42,
-    COL       = 43,
-    COLC      = 44
-}
-
-
 public class CharacterBase : MonoBehaviour
 {
     public GameObject head;
@@ -195,11 +111,11 @@ public class CharacterBase : MonoBehaviour
         {
             health.SetCurrentPercent(health.GetPercent() - 0.5f);
         }
-        if (mNumBeHit > 1 && state != CHAR_STATE.NORMAL)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
-        if (state == CHAR_STATE.NORMAL)
+        if (state == CHAR_STATE.DEAD)
         {
             rigLeftHand.velocity = velocity;
         }
@@ -215,11 +131,11 @@ public class CharacterBase : MonoBehaviour
         {
             health.SetCurrentPercent(health.GetPercent() - 0.5f);
         }
-        if (mNumBeHit > 1 && state != CHAR_STATE.NORMAL)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
-        if (state == CHAR_STATE.NORMAL)
+        if (state == CHAR_STATE.DEAD)
         {
             rigRightHand.velocity = velocity;
         }
@@ -235,11 +151,11 @@ public class CharacterBase : MonoBehaviour
         typeCollision = TYPE_COLLISION.LEFT_LEG;
         mNumBeHit++;
         CheckTypeArrow(arrow);
-        if (mNumBeHit > 1 && state != CHAR_STATE.NORMAL)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
-        if (state == CHAR_STATE.NORMAL)
+        if (state == CHAR_STATE.DEAD)
         {
             rigLeftLeg.velocity = velocity;
         }
@@ -255,11 +171,11 @@ public class CharacterBase : MonoBehaviour
             health.SetCurrentPercent(health.GetPercent() - 0.5f);
         }
         CheckTypeArrow(arrow);
-        if (mNumBeHit > 1 && state != CHAR_STATE.NORMAL)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
-        if (state == CHAR_STATE.NORMAL)
+        if (state == CHAR_STATE.DEAD)
         {
             rigRightLeg.velocity = velocity;
         }
@@ -274,7 +190,7 @@ public class CharacterBase : MonoBehaviour
         {
             health.SetCurrentPercent(health.GetPercent() - 1);
         }
-        if (state != CHAR_STATE.NORMAL)
+        if (state != CHAR_STATE.DEAD)
         {
             Dead();
         }
@@ -293,11 +209,11 @@ public class CharacterBase : MonoBehaviour
         {
             health.SetCurrentPercent(health.GetPercent() - 0.5f);
         }
-        if (mNumBeHit > 1 && state != CHAR_STATE.NORMAL)
+        if (mNumBeHit > 1 && state != CHAR_STATE.DEAD)
         {
             Dead();
         }
-        if (state == CHAR_STATE.NORMAL)
+        if (state == CHAR_STATE.DEAD)
         {
             rigBody.velocity = velocity;
         }
@@ -513,13 +429,13 @@ public class CharacterBase : MonoBehaviour
                 }
                 break;
             case TYPE_ARROW.Explosion:
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Explostion();
                 }
                 break;
             case TYPE_ARROW.Fire:
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Fire(false);
                 }
@@ -532,13 +448,13 @@ public class CharacterBase : MonoBehaviour
                         Explostion();
                     }
                 }
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Freeze(false);
                 }
                 break;
             case TYPE_ARROW.Posion:
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Posion(false);
                 }
@@ -546,7 +462,7 @@ public class CharacterBase : MonoBehaviour
         }
         if (TwoPlayerManager.Instance != null)
         {
-            if (state == CHAR_STATE.NORMAL)
+            if (state == CHAR_STATE.DEAD)
             {
                 UIManagerTwoPlayer.Instance.inGamePanel.SetHealth(0, playerNum);
             }
@@ -555,7 +471,7 @@ public class CharacterBase : MonoBehaviour
                 UIManagerTwoPlayer.Instance.inGamePanel.SetHealth(2 - mNumBeHit, playerNum);
             }
         }
-        if (state == CHAR_STATE.NORMAL)
+        if (state == CHAR_STATE.DEAD)
         {
             return;
         }
@@ -573,13 +489,13 @@ public class CharacterBase : MonoBehaviour
                 }
                 break;
             case TYPE_ARROW.Explosion:
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Explostion();
                 }
                 break;
             case TYPE_ARROW.Fire:
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Fire(true);
                 }
@@ -592,13 +508,13 @@ public class CharacterBase : MonoBehaviour
                         Explostion();
                     }
                 }
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Freeze(true);
                 }
                 break;
             case TYPE_ARROW.Posion:
-                if (state != CHAR_STATE.NORMAL)
+                if (state != CHAR_STATE.DEAD)
                 {
                     Posion(true);
                 }

@@ -8,7 +8,7 @@ using UnityEngine;
 using Firebase;
 using Firebase.Analytics;
 
-public class FBAnalytics : SingletonTemplate<FBAnalytics> {
+public class FBAnalytics : Singleton<FBAnalytics> {
 
 	/// <summary>
 	/// Starts as unavailable until Start makes the first check.

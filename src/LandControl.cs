@@ -53,7 +53,7 @@ public class LandControl : MonoBehaviour
             }
         }
 
-        if (GameManager.Instance.gameState != GAME_STATE.PLAY)
+        if (GameManager.Instance.gameState != GAME_STATE.PLAYING)
         {
             return;
         }

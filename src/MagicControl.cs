@@ -186,7 +186,7 @@ public class MagicControl : CharacterBase
         GameManager.Instance.AddCoin(1);
         Vector3 posText = transform.position;
         posText.y += 1f;
-        if (typeCollision==TYPE_COLLISION.ARROW_HEAD)
+        if (typeCollision==TYPE_COLLISION.HEAD)
         {
             GameManager.Instance.AddScore(1);
             GameManager.Instance.AddCoin(1);

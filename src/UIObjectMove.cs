@@ -28,7 +28,7 @@ public class UIObjectMove : MonoBehaviour
         return false;
     }
     
-    public void FadeIn(bool isDeActive, FadeInCallBack callBack = null)
+    public void FadeIn(bool isDeActive = false, FadeInCallBack callBack = null)
     {
         transform.position = posSource.transform.position;
         float distance = Vector3.Distance(transform.position, posDes.transform.position);
@@ -54,7 +54,7 @@ public class UIObjectMove : MonoBehaviour
         }
     }
 
-    public void FadeOut(bool isDeActive, FadeInCallBack callBack = null)
+    public void FadeOut(bool isDeActive = false, FadeInCallBack callBack = null)
     {
         if(useAlpha)
         {
