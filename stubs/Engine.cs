@@ -245,8 +245,9 @@ namespace UnityEngine
                 if (!before.Contains(go) && go.transform.parent is null && go.activeInHierarchy) ActivateTree(go);
         }
 
-        /// <summary>Runs one frame: input events, physics and triggers, Start, Update, invokes, clips, then destroys and scene loads.</summary>
-        public static void Step()
+        /// <summary>Runs one frame: input events, physics and triggers, Start, the host's own event
+        /// (a button press), Update, invokes, clips, then destroys and scene loads.</summary>
+        public static void Step(Action uiEvent = null)
         {
             FrameCount++;
             Input.DispatchTouches();
@@ -254,6 +255,7 @@ namespace UnityEngine
             MonoBehaviour[] list = behaviours.ToArray();
             foreach (MonoBehaviour b in list)
                 if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
+            uiEvent?.Invoke();
             foreach (MonoBehaviour b in list)
                 if (b.started && b.isActiveAndEnabled) Send(b, "Update");
             foreach (Pending p in invokes.ToArray())
