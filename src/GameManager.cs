@@ -154,7 +154,7 @@ public class GameManager : MonoBehaviour {
 		mNumberEnemy = 1;
 		mNumEnemyActive = 0;
 		score = 0;
-		for (int i = 0; i < arrPosMagicUse.Count; i++) {
+		for (int i = arrPosMagicUse.Count - 1; i >= 0; i--) {
 			arrayPositionMagic.Add(arrPosMagicUse[i]);
 			arrPosMagicUse.Remove (arrayPositionMagic [arrayPositionMagic.Count - 1]);
 		}

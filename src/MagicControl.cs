@@ -65,7 +65,7 @@ public class MagicControl : CharacterBase
             Reset();
             PoolManager.Pools["Pool"].Despawn(this.transform);
         }
-        if (GameManager.Instance.gameState != GAME_STATE.PLAYING|| this.state==CHAR_STATE.IDLE)
+        if (GameManager.Instance.gameState != GAME_STATE.PLAYING|| this.state==CHAR_STATE.DEAD)
             return;
         if (mIsTeleport == true)
         {
@@ -96,7 +96,7 @@ public class MagicControl : CharacterBase
         {
             case CHAR_STATE.FIRE:
                 this.mTimeEffect -= Time.deltaTime;
-                if (this.mTimeEffect < 0&&this.state!=CHAR_STATE.IDLE)
+                if (this.mTimeEffect < 0&&this.state!=CHAR_STATE.DEAD)
                 {
                     this.effectFire.SetActive(true);
                     this.mTimeEffect = 0f;
@@ -118,7 +118,7 @@ public class MagicControl : CharacterBase
                 break;
             case CHAR_STATE.POSION:
                 this.mTimeEffect -= Time.deltaTime;
-                if (this.mTimeEffect < 0 && this.state != CHAR_STATE.IDLE)
+                if (this.mTimeEffect < 0 && this.state != CHAR_STATE.DEAD)
                 {
                     this.effectPosion.SetActive(true);
                     this.mTimeEffect = 0;
@@ -132,7 +132,7 @@ public class MagicControl : CharacterBase
         {
             case CHAR_STATE.FIRE:
                 this.mTimeSubEffect -= Time.deltaTime;
-                if (this.mTimeSubEffect < 0 && this.state != CHAR_STATE.IDLE)
+                if (this.mTimeSubEffect < 0 && this.state != CHAR_STATE.DEAD)
                 {
                     this.effectFire.SetActive(true);
                     this.mTimeEffect = 0;
@@ -149,7 +149,7 @@ public class MagicControl : CharacterBase
                 break;
             case CHAR_STATE.POSION:
                 this.mTimeSubEffect -= Time.deltaTime;
-                if (this.mTimeSubEffect < 0 && this.state != CHAR_STATE.IDLE)
+                if (this.mTimeSubEffect < 0 && this.state != CHAR_STATE.DEAD)
                 {
                     this.effectPosion.SetActive(true);
                     this.mTimeEffect = 0;
@@ -177,7 +177,7 @@ public class MagicControl : CharacterBase
         SoundManager.Instance.PlaySfx(SoundType.dead);
         gameObject.GetComponent<Animator>().enabled = false;
         shield.gameObject.SetActive(false);
-        if (state==CHAR_STATE.IDLE)
+        if (state==CHAR_STATE.DEAD)
         {
             return;
         }
@@ -227,7 +227,7 @@ public class MagicControl : CharacterBase
     }
     public void ShootMagicBall()
     {
-        if (this.state==CHAR_STATE.IDLE)
+        if (this.state==CHAR_STATE.DEAD)
         {
             return;
         }
