@@ -1,0 +1,88 @@
+/*
+ * What every test starts from: empty PlayerPrefs, a seeded Random, the host started on MainMenu,
+ * and the player's commands; what the stand-ins print is kept for the assertions.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected Play()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "archery-tests-playerprefs.txt"));
+        Console.SetOut(output);
+        Host.Clear();
+        PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(7);
+        Program.Start();
+    }
+
+    public void Dispose() { Console.SetOut(console); }
+
+    /// <summary>What was printed since the last call.</summary>
+    protected string Printed()
+    {
+        string s = output.ToString();
+        output.GetStringBuilder().Clear();
+        return s;
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (string c in commands) Assert.True(Program.Run(c), c);
+    }
+
+    protected static void Frames(int count) { Program.Frames(count); }
+
+    protected static GameManager Game { get { return GameManager.Instance; } }
+    protected static UIManager UI { get { return UIManager.Instance; } }
+
+    protected static T Find<T>() where T : Component { return Host.All<T>().First(c => c.gameObject.activeInHierarchy); }
+
+    /// <summary>SinglePlayer after the first launch's tutorial was skipped, in the menu.</summary>
+    protected static void Menu()
+    {
+        Do("click MainMenuManager.ButtonSinglePlayer", "frames 1", "click UIManager.ButtonSkip");
+    }
+
+    /// <summary>A round started from the menu.</summary>
+    protected static void Round()
+    {
+        Menu();
+        Do("click UIManager.Play");
+    }
+
+    /// <summary>Plays frames until the condition holds; fails after the limit.</summary>
+    protected static void Until(Func<bool> condition, int limit = 3000)
+    {
+        for (int i = 0; i < limit && !condition(); i++) Host.Step();
+        Assert.True(condition(), "waited " + limit + " frames");
+    }
+
+    /// <summary>Press, drag back away from the target over several frames, hold, release: the
+    /// player's bow shoots at a world point, allowing for the arrow's drop.</summary>
+    protected static void ShootAt(Vector3 target, int holdFrames = 0)
+    {
+        Vector3 shoulder = Game.player.rightArmyNeo.transform.position;
+        float dx = target.x - shoulder.x, dy = target.y - shoulder.y;
+        float t = Mathf.Sqrt(dx * dx + dy * dy) / 45f;
+        dy += 0.5f * 9.81f * 1.31f * t * t;
+        float angle = Mathf.Atan2(dy, dx) / 1.4f;
+        Do("press 640 360");
+        for (int i = 1; i <= 12 + holdFrames; i++)
+        {
+            float k = Math.Min(i, 4) / 4f * 200;
+            Do($"drag {640 - Mathf.Cos(angle) * k:0.###} {360 - Mathf.Sin(angle) * k:0.###}");
+        }
+        Do($"release {640 - Mathf.Cos(angle) * 200:0.###} {360 - Mathf.Sin(angle) * 200:0.###}");
+    }
+
+}
