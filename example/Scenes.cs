@@ -64,7 +64,7 @@ public static class Scenes
         return rb;
     }
 
-    static Transform anchor;
+    static Transform anchor, tutorialHand;
 
     /// <summary>A panel that slides in and out; both ends sit at the canvas centre.</summary>
     static GameObject Panel(string name, Transform canvas, bool active = false)
@@ -298,11 +298,11 @@ public static class Scenes
         player.shield = Item(ItemType.Shield, player.transform, 3, 0.5f, 2.2f, 0.55f);
         gm.player = player;
 
-        SpearMan spear = Ragdoll<SpearMan>("SpearMan", gm.transform, -8.2f, -3.9f, false);
+        SpearMan spear = Ragdoll<SpearMan>("SpearMan", gm.transform, -3.5f, -4f, false);
         spear.posInitArrow = Obj("posInitArrow", spear.rightHand1.transform, 0.3f, 0).transform;
         gm.spear = spear;
 
-        var hand = Add<Tutorial>("TutorialHand", gm.transform, -4.6f, -1.9f, false);
+        var hand = Add<Tutorial>("TutorialHand", null, -4.6f, -1.9f, false);
         var clip = Clip("tutorial", 2.5f, true);
         clip.keys.Add((0.2f, new Vector3(-4.6f, -1.9f)));
         clip.keys.Add((1.2f, new Vector3(-6.4f, -2.6f)));
@@ -310,6 +310,7 @@ public static class Scenes
         clip.events.Add((1.5f, "Up"));
         Clips(hand.gameObject, clip).defaultClip = clip.name;
         gm.tutorial = hand;
+        tutorialHand = hand.transform;
 
         var bezier = Add<Bezier>("Bezier");
         bezier.controlPoints = new[] { Obj("p0", bezier.transform, -8, 4).transform, Obj("p1", bezier.transform, 0, 6).transform, Obj("p2", bezier.transform, 8, 4).transform };
@@ -388,6 +389,7 @@ public static class Scenes
         var ui = canvas.gameObject.AddComponent<UIManager>();
         ui.panelMainMenu = Obj("PanelMainMenu", canvas);
         ui.panelTutorial = Obj("PanelTutorial", canvas, 0, 0, false);
+        tutorialHand.SetParent(ui.panelTutorial.transform);
         ui.panelQuest = Quest(canvas);
         ui.rateUs = Add<RateUsManager>("PanelRate", canvas, 0, 0, false);
 

@@ -2,7 +2,7 @@
  * Stand-in for Unity's 2D physics: Dynamic bodies fall under Physics2D.gravity and move by their
  * velocity; Kinematic and Static ones stay put. Circle and box colliders (boxes as the bounds of
  * their turned corners) send OnTriggerEnter2D to both objects when they start to overlap; a moving
- * body is swept along its step. Hinges keep their settings only.
+ * body is swept along its step, and the contacts it makes are sent in the order it meets them. Hinges keep their settings only.
  */
 using System;
 using System.Collections.Generic;
@@ -136,19 +136,21 @@ namespace UnityEngine
                 shapes.Add(new Shape { col = col, c = col.Center, half = col.Half, r = col.Radius, rb = rb, delta = rb != null ? (Vector2)rb.stepDelta : Vector2.zero });
             }
             var now = new HashSet<(Collider2D, Collider2D)>();
-            var enter = new List<(Collider2D, Collider2D)>();
+            var enter = new List<(float, Collider2D, Collider2D)>();
             for (int i = 0; i < shapes.Count; i++)
                 for (int j = i + 1; j < shapes.Count; j++)
                 {
                     Shape a = shapes[i], b = shapes[j];
                     if (a.rb == null && b.rb == null || a.col.gameObject == b.col.gameObject) continue;
-                    if (!Sweep(a, b)) continue;
+                    float when = Sweep(a, b);
+                    if (when < 0) continue;
                     var key = (a.col, b.col);
                     now.Add(key);
-                    if (!touching.Contains(key)) enter.Add(key);
+                    if (!touching.Contains(key)) enter.Add((when, a.col, b.col));
                 }
             touching = now;
-            foreach (var (a, b) in enter)
+            enter.Sort((x, y) => x.Item1.CompareTo(y.Item1));
+            foreach (var (_, a, b) in enter)
             {
                 if (a.destroyed || b.destroyed) continue;
                 Tell(a.gameObject, b);
@@ -163,7 +165,8 @@ namespace UnityEngine
                 if (c is MonoBehaviour m && m.isActiveAndEnabled) Host.Send(m, "OnTriggerEnter2D", other);
         }
 
-        static bool Sweep(Shape a, Shape b)
+        /// <summary>The first point of the step (0 to 1) where the two overlap, or -1.</summary>
+        static float Sweep(Shape a, Shape b)
         {
             Vector2 d = a.delta - b.delta;
             float size = Math.Max(0.05f, Math.Min(Extent(a), Extent(b)));
@@ -172,9 +175,9 @@ namespace UnityEngine
             {
                 Shape s = a;
                 s.c = a.c - d * (1 - (float)k / steps);
-                if (Overlap(s, b)) return true;
+                if (Overlap(s, b)) return (float)k / steps;
             }
-            return false;
+            return -1;
         }
         static float Extent(Shape s) { return s.r > 0 ? s.r : Math.Min(s.half.x, s.half.y); }
 

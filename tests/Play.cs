@@ -68,14 +68,15 @@ public abstract class Play : IDisposable
     }
 
     /// <summary>Press, drag back away from the target over several frames, hold, release: the
-    /// player's bow shoots at a world point, allowing for the arrow's drop.</summary>
+    /// player's bow shoots at a world point, allowing for the arrow's drop and for ShootArrow
+    /// scaling the launch's y by 1.2.</summary>
     protected static void ShootAt(Vector3 target, int holdFrames = 0)
     {
         Vector3 shoulder = Game.player.rightArmyNeo.transform.position;
         float dx = target.x - shoulder.x, dy = target.y - shoulder.y;
         float t = Mathf.Sqrt(dx * dx + dy * dy) / 45f;
         dy += 0.5f * 9.81f * 1.31f * t * t;
-        float angle = Mathf.Atan2(dy, dx) / 1.4f;
+        float angle = Mathf.Atan2(dy / 1.2f, dx) / 1.4f;
         Do("press 640 360");
         for (int i = 1; i <= 12 + holdFrames; i++)
         {
