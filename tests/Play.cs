@@ -67,6 +67,22 @@ public abstract class Play : IDisposable
         Assert.True(condition(), "waited " + limit + " frames");
     }
 
+    /// <summary>Plays rounds at score 2 (replaying, as the pause panel does, whenever another
+    /// enemy comes first) until an enemy of type T is alive.</summary>
+    protected static T Enemy<T>() where T : CharacterBase
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            Until(() => Game.lstEnemy.Any(e => e.state != CHAR_STATE.DEAD));
+            T found = Game.lstEnemy.OfType<T>().FirstOrDefault(e => e.state != CHAR_STATE.DEAD);
+            if (found != null) return found;
+            Game.MainMenuState();
+            Game.Play();
+            Game.AddScore(2);
+        }
+        throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " came");
+    }
+
     /// <summary>Press, drag back away from the target over several frames, hold, release: the
     /// player's bow shoots at a world point, allowing for the arrow's drop and for ShootArrow
     /// scaling the launch's y by 1.2.</summary>

@@ -47,11 +47,8 @@ public class RoundTests : Play
         Assert.Single(Game.lstEnemy);
 
         Game.AddScore(2);
-        Until(() =>
-        {
-            foreach (Character archer in Game.lstEnemy.OfType<Character>().ToList()) archer.Explostion();
-            return Game.lstEnemy.Any(e => !(e is Character));
-        }, 5000);
+        Enemy<CharRun>();
+        Enemy<MagicControl>();
     }
 
     [Fact]

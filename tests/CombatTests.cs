@@ -1,0 +1,129 @@
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using Xunit;
+
+public class CombatTests : Play
+{
+    static Character Archer()
+    {
+        Until(() => Game.lstEnemy.OfType<Character>().Any(c => c.state == CHAR_STATE.IDLE));
+        return Game.lstEnemy.OfType<Character>().First();
+    }
+
+    static ArrowControl Arrow(TYPE_ARROW type, TYPE_ARROW subType = TYPE_ARROW.Default)
+    {
+        var arrow = PoolManager.Pools["Pool"].Spawn("Arrow").GetComponent<ArrowControl>();
+        arrow.Init(Game.player.bowControl.gameObject, CHAR_TYPE.PLAYER, type);
+        arrow.SetSubType(subType);
+        return arrow;
+    }
+
+    [Fact]
+    public void FireArrowFromASlotIsSpentAndBurnsTheArcher()
+    {
+        PlayerPrefs.SetInt(TYPE_ARROW.Fire.ToString(), 5);
+        Menu();
+        PlayerPrefs.SetInt(GameConfig.ArrowSelect1, (int)TYPE_ARROW.Fire);
+        Do("click UIManager.Play", "click ArrowSelect.OnClick 1");
+        Assert.True(UI.panelInGame.arrArrowButton[1].isSelected);
+        Character archer = Archer();
+        ShootAt(archer.body.transform.position);
+        Assert.Equal("4", UI.panelInGame.arrArrowButton[1].txtCount.text);
+        Assert.Equal(4, PlayerPrefs.GetInt("Fire"));
+        Frames(20);
+        Assert.Equal(CHAR_STATE.FIRE, archer.state);
+        Frames(60);
+        Assert.Equal(CHAR_STATE.DEAD, archer.state);
+        Assert.Equal(1, Game.score);
+    }
+
+    [Fact]
+    public void ArrowTypesFreezeBurnPoisonAndBlowUp()
+    {
+        Round();
+        Character archer = Archer();
+        archer.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Freeze));
+        Assert.Equal(CHAR_STATE.FREEZE, archer.state);
+        Frames(290);
+        Assert.Equal(CHAR_STATE.FREEZE, archer.state);
+        Frames(20);
+        Assert.Equal(CHAR_STATE.IDLE, archer.state);
+        archer.SetCollisionHandRight(Vector3.zero, Arrow(TYPE_ARROW.Freeze));
+        Assert.Equal(CHAR_STATE.DEAD, archer.state);
+        Assert.True(archer.effectExplosion.activeSelf || archer.state == CHAR_STATE.DEAD);
+
+        archer = Archer();
+        archer.SetCollisionLegRight(Vector3.zero, Arrow(TYPE_ARROW.Posion));
+        Assert.Equal(CHAR_STATE.POSION, archer.state);
+        Frames(70);
+        Assert.Equal(CHAR_STATE.DEAD, archer.state);
+        Assert.True(archer.effectPosion.activeSelf);
+
+        archer = Archer();
+        archer.SetCollisionHandLeft(Vector3.zero, Arrow(TYPE_ARROW.Default, TYPE_ARROW.Explosion));
+        Assert.Equal(CHAR_STATE.DEAD, archer.state);
+        Assert.True(archer.effectExplosion.activeSelf);
+    }
+
+    [Fact]
+    public void HitsKillOnTheSecondBodyHitOrTheFirstHeadHitAndScoreOnce()
+    {
+        Round();
+        Character archer = Archer();
+        archer.SetCollisionBody(Vector3.zero, Arrow(TYPE_ARROW.Default));
+        Assert.Equal(CHAR_STATE.IDLE, archer.state);
+        Assert.Equal(0.5f, archer.health.GetPercent());
+        archer.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Default));
+        Assert.Equal(CHAR_STATE.DEAD, archer.state);
+        archer.SetCollisionBody(Vector3.zero, Arrow(TYPE_ARROW.Default));
+        Assert.Equal(1, Game.score);
+        Assert.Equal(1, Game.coinInRound);
+
+        archer = Archer();
+        archer.typeCollision = TYPE_COLLISION.HEAD;
+        archer.SetCollisionHead(Vector3.zero, Arrow(TYPE_ARROW.Default));
+        Assert.Equal(CHAR_STATE.DEAD, archer.state);
+        Assert.Equal(3, Game.score);
+        Assert.Equal(3, Game.coinInRound);
+        Assert.Contains(Host.All<TextDamage>(), t => t.gameObject.activeSelf && t.textMesh.text == "Headshot +2");
+    }
+
+    [Fact]
+    public void SlotStockRunsOutBackToDefaultAndALongHoldGivesTheBowsSubType()
+    {
+        PlayerPrefs.SetInt(TYPE_ARROW.Freeze.ToString(), 1);
+        PlayerPrefs.SetInt(GameConfig.TextBowUse, (int)BowType.Fire_Bow);
+        Menu();
+        PlayerPrefs.SetInt(GameConfig.ArrowSelect2, (int)TYPE_ARROW.Freeze);
+        Do("click UIManager.Play", "click ArrowSelect.OnClick 2");
+        ShootAt(new Vector3(8, 4));
+        Assert.Equal("0", UI.panelInGame.arrArrowButton[2].txtCount.text);
+        ShootAt(new Vector3(8, 4));
+        ShootAt(new Vector3(8, 4), holdFrames: 60);
+        Assert.True(UI.panelInGame.arrArrowButton[0].imgSelect.activeSelf);
+        Assert.False(UI.panelInGame.arrArrowButton[2].imgSelect.activeSelf);
+        ArrowControl last = Host.All<ArrowControl>().Last(a => a.isReleaseBow && a.gameObject.activeSelf);
+        Assert.Equal(TYPE_ARROW.Default, last.GetType());
+        Assert.Equal(TYPE_ARROW.Fire, last.GetSubType());
+    }
+
+    [Fact]
+    public void AnArchersAimedShotHitsThePlayer()
+    {
+        Round();
+        Character archer = Archer();
+        archer.SetHardMode(100, 1);
+        Until(() => Game.player.GetNumBeHit() > 0 || Game.player.state == CHAR_STATE.DEAD, 600);
+        Assert.True(Game.player.health.GetPercent() < 1);
+    }
+
+    [Fact]
+    public void ArchersShootOnTheirOwnUntilThePlayerDies()
+    {
+        Round();
+        Archer();
+        Until(() => Game.player.state == CHAR_STATE.DEAD, 20000);
+        Assert.True(Game.player.health.GetPercent() <= 0);
+    }
+}

@@ -1,0 +1,134 @@
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : Play
+{
+    static ArrowControl Arrow(TYPE_ARROW type)
+    {
+        var arrow = PoolManager.Pools["Pool"].Spawn("Arrow").GetComponent<ArrowControl>();
+        arrow.Init(Game.player.bowControl.gameObject, CHAR_TYPE.PLAYER, type);
+        return arrow;
+    }
+
+    /// <summary>A released arrow flying at a point from one unit to its left.</summary>
+    static ArrowControl Fire(Vector3 at, TYPE_ARROW type = TYPE_ARROW.Default)
+    {
+        ArrowControl arrow = Arrow(type);
+        arrow.transform.position = at - new Vector3(1.5f, 0);
+        arrow.transform.eulerAngles = Vector3.zero;
+        arrow.isReleaseBow = true;
+        arrow.rig.velocity = new Vector2(30, 0);
+        Frames(4);
+        return arrow;
+    }
+
+    [Fact]
+    public void RunnerRunsAtThePlayerStopsWhenFrozenAndKillsWithinTwoUnits()
+    {
+        Round();
+        Game.AddScore(2);
+        CharRun runner = Enemy<CharRun>();
+        float x = runner.transform.position.x;
+        Frames(30);
+        Assert.True(runner.transform.position.x < x - 0.5f);
+        runner.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Freeze));
+        x = runner.transform.position.x;
+        Frames(200);
+        Assert.Equal(x, runner.transform.position.x);
+        Until(() => Game.player.state == CHAR_STATE.DEAD, 1200);
+        Assert.InRange(runner.transform.position.x - Game.player.transform.position.x, 0, 2);
+        Assert.Equal(GameConfig.TextAnimAttack, runner.animator.currentClip);
+    }
+
+    [Fact]
+    public void ShootingARunnerKillsAndScoresIt()
+    {
+        Round();
+        Game.AddScore(2);
+        CharRun runner = Enemy<CharRun>();
+        int score = Game.score;
+        ShootAt(runner.leftLeg.transform.position - new Vector3(0.3f, 0));
+        Frames(20);
+        ShootAt(runner.leftLeg.transform.position - new Vector3(0.3f, 0));
+        Frames(20);
+        Assert.Equal(CHAR_STATE.DEAD, runner.state);
+        Assert.Equal(score + 1, Game.score);
+        Assert.DoesNotContain(runner, Game.lstEnemy);
+    }
+
+    [Fact]
+    public void CasterAttacksWithMagicBallsThatBlowUpThePlayer()
+    {
+        Round();
+        Game.AddScore(2);
+        MagicControl caster = Enemy<MagicControl>();
+        Until(() => Host.All<MagicBall>().Any(b => b.gameObject.activeSelf), 600);
+        Assert.Equal(GameConfig.TextAttack, caster.animator.currentClip);
+        Until(() => Game.player.state == CHAR_STATE.DEAD, 600);
+        Assert.True(Game.player.effectExplosion.activeSelf);
+    }
+
+    [Fact]
+    public void AnArrowDestroysAMagicBall()
+    {
+        Round();
+        Game.AddScore(2);
+        Enemy<MagicControl>();
+        Until(() => Host.All<MagicBall>().Any(b => b.gameObject.activeSelf), 600);
+        MagicBall ball = Host.All<MagicBall>().First(b => b.gameObject.activeSelf);
+        Fire(ball.transform.position);
+        Assert.False(ball.gameObject.activeSelf);
+        Assert.Contains(Host.All<TimeToLive>(), t => t.name == "ExplosionMagicBall" && t.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void KilledCasterScoresAndFreesItsPosition()
+    {
+        Round();
+        Game.AddScore(2);
+        MagicControl caster = Enemy<MagicControl>();
+        Assert.Single(Game.arrPosMagicUse);
+        int score = Game.score;
+        caster.SetCollisionHead(Vector3.zero, Arrow(TYPE_ARROW.Default));
+        Assert.Equal(CHAR_STATE.DEAD, caster.state);
+        Assert.Equal(score + 2, Game.score);
+        Assert.Empty(Game.arrPosMagicUse);
+        Assert.Equal(4, Game.arrayPositionMagic.Count);
+    }
+
+    [Fact]
+    public void SomeCastersTeleportBehindAShieldWhenAnArrowComes()
+    {
+        Round();
+        Game.AddScore(2);
+        Game.player.isImortal = true;
+        bool teleported = false;
+        for (int i = 0; i < 12 && !teleported; i++)
+        {
+            MagicControl caster = Enemy<MagicControl>();
+            Vector3 at = caster.transform.position;
+            Fire(at + new Vector3(0, 2.2f));
+            Frames(20);
+            teleported = caster.transform.position != at;
+            if (teleported) Assert.True(caster.shield.gameObject.activeSelf);
+            else caster.Explostion();
+        }
+        Assert.True(teleported);
+    }
+
+    [Fact]
+    public void ReplaysWithLiveCastersFreeEveryMagicPosition()
+    {
+        Round();
+        for (int round = 0; round < 3; round++)
+        {
+            Game.AddScore(2);
+            Enemy<MagicControl>();
+            Do("click PanelInGame.Pause", "click PanelPause.RePlay");
+        }
+        Assert.Empty(Game.arrPosMagicUse);
+        Assert.Equal(4, Game.arrayPositionMagic.Count);
+    }
+}
