@@ -334,11 +334,12 @@ public class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Marks the revive as used, so the next ShowPanelRevive goes to GameOver, then resumes play
-	/// with a re-initialized player.
+	/// with a re-initialized player back at his place.
 	/// </summary>
 	public void Rivive () {
 		mIsRivive = true;
 		Instance.gameState = GAME_STATE.PLAYING;
+		Instance.player.transform.position = mPosOrgPlayer;
 		Instance.player.Init (CHAR_TYPE.PLAYER);
 		Instance.player.AddHealth ();
 	}
