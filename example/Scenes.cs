@@ -197,16 +197,19 @@ public static class Scenes
         return ch;
     }
 
-    static Item Item(ItemType type, Transform parent, int hits, float width, float height, float offsetX = 0)
+    static Item Item(ItemType type, Transform parent, int hits, float width, float height, float offsetX = 0, float offsetY = 0)
     {
         var item = Add<Item>(type.ToString(), parent);
         item.type = type;
         item.numberAttack = hits;
         item.spriteRender = Look(item.gameObject, width, height);
         item.rig = Body(item.gameObject, RigidbodyType2D.Static, width: width, height: height);
-        item.GetComponent<BoxCollider2D>().offset = new Vector2(offsetX, 0);
+        item.GetComponent<BoxCollider2D>().offset = new Vector2(offsetX, offsetY);
         return item;
     }
+
+    /// <summary>Head armor: a helmet wider than the head, sitting over its top.</summary>
+    static GameObject Armor(ItemType type, int hits) { return Item(type, null, hits, 0.8f, 0.5f, 0, 0.3f).gameObject; }
 
     /// <summary>The arrow prefab: its mass and gravity scale let an archer's aimed shot
     /// (x times 1.31 over the ballistic solution) come down on the player.</summary>
@@ -319,9 +322,9 @@ public static class Scenes
 
         Pool(GameConfig.TextPool, Arrow<ArrowControl>("Arrow").gameObject, Land(2), Archer("Archers", null, 0, 0, true).gameObject,
             Runner(), Caster(), Item(ItemType.Apple, null, 1, 0.4f, 0.4f).gameObject,
-            Item(ItemType.ArmorHead1, null, 2, 0.6f, 0.3f).gameObject, Item(ItemType.ArmorHead2, null, 2, 0.6f, 0.3f).gameObject,
-            Item(ItemType.ArmorHead3, null, 2, 0.6f, 0.3f).gameObject, Item(ItemType.ArmorHead4, null, 3, 0.6f, 0.3f).gameObject,
-            Item(ItemType.ArmorHead5, null, 3, 0.6f, 0.3f).gameObject, Item(ItemType.ArmorHead6, null, 3, 0.6f, 0.3f).gameObject,
+            Armor(ItemType.ArmorHead1, 2), Armor(ItemType.ArmorHead2, 2),
+            Armor(ItemType.ArmorHead3, 2), Armor(ItemType.ArmorHead4, 3),
+            Armor(ItemType.ArmorHead5, 3), Armor(ItemType.ArmorHead6, 3),
             Item(ItemType.Shield, null, 3, 0.3f, 1.2f).gameObject, MagicBall(), Effect("ExplosionMagicBall", null, 1));
         var text = Add<TextDamage>("TextCoin");
         text.textMesh = text.gameObject.AddComponent<TextMesh>();

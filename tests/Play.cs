@@ -69,16 +69,16 @@ public abstract class Play : IDisposable
 
     /// <summary>Plays rounds at score 2 (replaying, as the pause panel does, whenever another
     /// enemy comes first) until an enemy of type T is alive.</summary>
-    protected static T Enemy<T>() where T : CharacterBase
+    protected static T Enemy<T>(int score = 2, Func<T, bool> match = null) where T : CharacterBase
     {
         for (int i = 0; i < 100; i++)
         {
             Until(() => Game.lstEnemy.Any(e => e.state != CHAR_STATE.DEAD));
-            T found = Game.lstEnemy.OfType<T>().FirstOrDefault(e => e.state != CHAR_STATE.DEAD);
+            T found = Game.lstEnemy.OfType<T>().FirstOrDefault(e => e.state != CHAR_STATE.DEAD && (match == null || match(e)));
             if (found != null) return found;
             Game.MainMenuState();
             Game.Play();
-            Game.AddScore(2);
+            Game.AddScore(score);
         }
         throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " came");
     }
