@@ -97,7 +97,7 @@ public static class Program
             }
         foreach (CharacterBase c in Host.All<CharacterBase>().Where(c => c.gameObject.activeInHierarchy))
         {
-            string health = c.health.gameObject.activeInHierarchy ? $"  health {c.health.GetPercent():0.##}" : "";
+            string health = gm != null && c.health.gameObject.activeInHierarchy ? $"  health {c.health.GetPercent():0.##}" : "";
             Console.WriteLine($"{c.name} at {Pos(c.transform)}  {c.state}{health}{(c.isImortal ? "  immortal" : "")}");
         }
         foreach (Item i in Host.All<Item>().Where(i => i.gameObject.activeInHierarchy))

@@ -551,7 +551,7 @@ public static class Scenes
         ui.panelRate = Add<RateUsManager>("PanelRate", canvas, 0, 0, false);
 
         // The scene's event trigger passes every touch to both bows.
-        var touch = Add<EventTrigger>("TouchArea", canvas);
+        var touch = Add<EventTrigger>("TouchArea");
         BowTwoPlayer bow1 = manager.player1.bowControl, bow2 = manager.player2.bowControl;
         touch.onPointerDown = () => { bow1.TouchBegin(); bow2.TouchBegin(); };
         touch.onDrag = () => { bow1.TouchMove(); bow2.TouchMove(); };
