@@ -49,9 +49,13 @@ public class CombatTests : Play
         Assert.Equal(CHAR_STATE.FREEZE, archer.state);
         Frames(20);
         Assert.Equal(CHAR_STATE.IDLE, archer.state);
-        archer.SetCollisionHandRight(Vector3.zero, Arrow(TYPE_ARROW.Freeze));
+        archer.Explostion();
+
+        archer = Archer();
+        archer.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Freeze));
+        archer.SetCollisionHandRight(Vector3.zero, Arrow(TYPE_ARROW.Default));
         Assert.Equal(CHAR_STATE.DEAD, archer.state);
-        Assert.True(archer.effectExplosion.activeSelf || archer.state == CHAR_STATE.DEAD);
+        Assert.Equal((Vector2)GameConfig.forceExplosion, archer.rigBody.velocity);
 
         archer = Archer();
         archer.SetCollisionLegRight(Vector3.zero, Arrow(TYPE_ARROW.Posion));
