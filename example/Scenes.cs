@@ -423,10 +423,21 @@ public static class Scenes
         ui.panelShop = Shop(canvas);
     }
 
+    /// <summary>A shop element; the parts that skins, bows and armor share (their art, images,
+    /// coin and texts) are set by name, as the scene file does.</summary>
     static T Element<T>(string name, Transform parent) where T : MonoBehaviour
     {
         var e = Add<T>(name, parent);
         e.gameObject.AddComponent<Button>();
+        void Set(string field, object value) { typeof(T).GetField(field).SetValue(e, value); }
+        if (typeof(T).GetField("arrSpriteBG") == null) return e;
+        Set("arrSpriteBG", Blanks(name + "BG", 6));
+        Set("arrSpriteButton", Blanks(name + "Button", 3));
+        Set("imgBG", Add<Image>("bg", e.transform));
+        Set("imgButton", Add<Image>("button", e.transform));
+        Set("coin", Obj("coin", e.transform));
+        Set("txtPrice", Label("txtPrice", e.transform));
+        Set("txtBtnName", Label("txtBtnName", e.transform));
         return e;
     }
 
@@ -445,13 +456,6 @@ public static class Scenes
             var e = Element<SkinElement>("Skin" + (i + 1), shop.panelSkin.transform);
             e.type = (SkinType)i;
             e.price = skinPrice[i];
-            e.arrSpriteBG = Blanks("skinBG", 6);
-            e.arrSpriteButton = Blanks("skinButton", 3);
-            e.imgBG = Add<Image>("bg", e.transform);
-            e.imgButton = Add<Image>("button", e.transform);
-            e.coin = Obj("coin", e.transform);
-            e.txtPrice = Label("txtPrice", e.transform);
-            e.txtBtnName = Label("txtBtnName", e.transform);
             shop.panelSkin.arrSkinElement[i] = e;
         }
         int[] bowPrice = { 0, 100, 150, 200, 250 }, bowScore = { 0, 5, 10, 20, 30 };
@@ -463,13 +467,6 @@ public static class Scenes
             e.price = bowPrice[i];
             e.scoreUnlock = bowScore[i];
             e.txtDesc = "Best score " + bowScore[i] + " unlocks this bow";
-            e.arrSpriteBG = Blanks("bowBG", 6);
-            e.arrSpriteButton = Blanks("bowButton", 3);
-            e.imgBG = Add<Image>("bg", e.transform);
-            e.imgButton = Add<Image>("button", e.transform);
-            e.coin = Obj("coin", e.transform);
-            e.txtPrice = Label("txtPrice", e.transform);
-            e.txtBtnName = Label("txtBtnName", e.transform);
             shop.panelBow.arrBowElement[i] = e;
         }
         shop.panelArmor.arrArmorElement = new ArmorElement[6];
@@ -479,13 +476,6 @@ public static class Scenes
             e.type = ItemType.ArmorHead1 + i;
             e.price = 50 * (i + 1);
             e.txtDesc = "Takes " + (i < 3 ? 2 : 3) + " arrows";
-            e.arrSpriteBG = Blanks("armorBG", 6);
-            e.arrSpriteButton = Blanks("armorButton", 3);
-            e.imgBG = Add<Image>("bg", e.transform);
-            e.imgButton = Add<Image>("button", e.transform);
-            e.coin = Obj("coin", e.transform);
-            e.txtPrice = Label("txtPrice", e.transform);
-            e.txtBtnName = Label("txtBtnName", e.transform);
             shop.panelArmor.arrArmorElement[i] = e;
         }
         shop.panelArrow.arrArrowElement = new ShopArrowElement[4];

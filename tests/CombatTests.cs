@@ -1,24 +1,9 @@
 using System.Linq;
-using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
 public class CombatTests : Play
 {
-    static Character Archer()
-    {
-        Until(() => Game.lstEnemy.OfType<Character>().Any(c => c.state == CHAR_STATE.IDLE));
-        return Game.lstEnemy.OfType<Character>().First();
-    }
-
-    static ArrowControl Arrow(TYPE_ARROW type, TYPE_ARROW subType = TYPE_ARROW.Default)
-    {
-        var arrow = PoolManager.Pools["Pool"].Spawn("Arrow").GetComponent<ArrowControl>();
-        arrow.Init(Game.player.bowControl.gameObject, CHAR_TYPE.PLAYER, type);
-        arrow.SetSubType(subType);
-        return arrow;
-    }
-
     [Fact]
     public void FireArrowFromASlotIsSpentAndBurnsTheArcher()
     {

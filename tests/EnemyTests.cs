@@ -1,29 +1,9 @@
 using System.Linq;
-using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
 public class EnemyTests : Play
 {
-    static ArrowControl Arrow(TYPE_ARROW type)
-    {
-        var arrow = PoolManager.Pools["Pool"].Spawn("Arrow").GetComponent<ArrowControl>();
-        arrow.Init(Game.player.bowControl.gameObject, CHAR_TYPE.PLAYER, type);
-        return arrow;
-    }
-
-    /// <summary>A released arrow flying at a point from one unit to its left.</summary>
-    static ArrowControl Fire(Vector3 at, TYPE_ARROW type = TYPE_ARROW.Default)
-    {
-        ArrowControl arrow = Arrow(type);
-        arrow.transform.position = at - new Vector3(1.5f, 0);
-        arrow.transform.eulerAngles = Vector3.zero;
-        arrow.isReleaseBow = true;
-        arrow.rig.velocity = new Vector2(30, 0);
-        Frames(4);
-        return arrow;
-    }
-
     [Fact]
     public void RunnerRunsAtThePlayerStopsWhenFrozenAndKillsWithinTwoUnits()
     {

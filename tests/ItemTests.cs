@@ -1,28 +1,9 @@
 using System.Linq;
-using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
 public class ItemTests : Play
 {
-    static ArrowControl Arrow(TYPE_ARROW type)
-    {
-        var arrow = PoolManager.Pools["Pool"].Spawn("Arrow").GetComponent<ArrowControl>();
-        arrow.Init(Game.player.bowControl.gameObject, CHAR_TYPE.PLAYER, type);
-        return arrow;
-    }
-
-    /// <summary>A released arrow flying level at a point from 1.5 units away.</summary>
-    static void Fire(Vector3 at, TYPE_ARROW type = TYPE_ARROW.Default, float direction = 1)
-    {
-        ArrowControl arrow = Arrow(type);
-        arrow.transform.position = at - new Vector3(1.5f * direction, 0);
-        arrow.transform.eulerAngles = new Vector3(0, 0, direction > 0 ? 0 : 180);
-        arrow.isReleaseBow = true;
-        arrow.rig.velocity = new Vector2(30 * direction, 0);
-        Frames(4);
-    }
-
     [Fact]
     public void AnArchersAppleHealsThePlayerWhenShot()
     {

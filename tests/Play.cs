@@ -67,6 +67,34 @@ public abstract class Play : IDisposable
         Assert.True(condition(), "waited " + limit + " frames");
     }
 
+    /// <summary>The first archer alive in the round, once it has come.</summary>
+    protected static Character Archer()
+    {
+        Until(() => Game.lstEnemy.OfType<Character>().Any(c => c.state == CHAR_STATE.IDLE));
+        return Game.lstEnemy.OfType<Character>().First(c => c.state == CHAR_STATE.IDLE);
+    }
+
+    /// <summary>A pooled arrow of the player's, as the bow readies it.</summary>
+    protected static ArrowControl Arrow(TYPE_ARROW type, TYPE_ARROW subType = TYPE_ARROW.Default)
+    {
+        var arrow = PathologicalGames.PoolManager.Pools["Pool"].Spawn("Arrow").GetComponent<ArrowControl>();
+        arrow.Init(Game.player.bowControl.gameObject, CHAR_TYPE.PLAYER, type);
+        arrow.SetSubType(subType);
+        return arrow;
+    }
+
+    /// <summary>A released arrow flying level at a point from 1.5 units away (from the left, or
+    /// from the right for direction -1).</summary>
+    protected static void Fire(Vector3 at, TYPE_ARROW type = TYPE_ARROW.Default, float direction = 1)
+    {
+        ArrowControl arrow = Arrow(type);
+        arrow.transform.position = at - new Vector3(1.5f * direction, 0);
+        arrow.transform.eulerAngles = new Vector3(0, 0, direction > 0 ? 0 : 180);
+        arrow.isReleaseBow = true;
+        arrow.rig.velocity = new Vector2(30 * direction, 0);
+        Frames(4);
+    }
+
     /// <summary>Plays rounds at score 2 (replaying, as the pause panel does, whenever another
     /// enemy comes first) until an enemy of type T is alive.</summary>
     protected static T Enemy<T>(int score = 2, Func<T, bool> match = null) where T : CharacterBase

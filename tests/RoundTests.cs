@@ -4,12 +4,6 @@ using Xunit;
 
 public class RoundTests : Play
 {
-    static Character Archer()
-    {
-        Until(() => Game.lstEnemy.OfType<Character>().Any(c => c.state == CHAR_STATE.IDLE));
-        return Game.lstEnemy.OfType<Character>().First();
-    }
-
     [Fact]
     public void FirstLaunchTutorialHandShootsAndSkipGoesToTheMenu()
     {
