@@ -102,13 +102,19 @@ public class EnemyTests : Play
     public void ReplaysWithLiveCastersFreeEveryMagicPosition()
     {
         Round();
-        for (int round = 0; round < 3; round++)
+        Game.player.isImortal = true;
+        for (int round = 0; round < 2; round++)
         {
-            Game.AddScore(2);
-            Enemy<MagicControl>();
+            Game.AddScore(6);
+            Until(() =>
+            {
+                foreach (CharacterBase other in Game.lstEnemy.Where(e => !(e is MagicControl)).ToList()) other.Explostion();
+                foreach (MagicBall ball in Host.All<MagicBall>()) ball.gameObject.SetActive(false);
+                return Game.arrPosMagicUse.Count == 2;
+            }, 20000);
             Do("click PanelInGame.Pause", "click PanelPause.RePlay");
+            Assert.Empty(Game.arrPosMagicUse);
+            Assert.Equal(4, Game.arrayPositionMagic.Count);
         }
-        Assert.Empty(Game.arrPosMagicUse);
-        Assert.Equal(4, Game.arrayPositionMagic.Count);
     }
 }
