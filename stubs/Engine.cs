@@ -332,8 +332,9 @@ namespace UnityEngine
                 methods[(type, method)] = m;
             }
             if (m == null) return;
+            // As in Unity, an exception in a script is logged and the frame goes on.
             try { m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            catch (TargetInvocationException e) { Console.WriteLine($"[exception] {e.InnerException.GetType().Name}: {e.InnerException.Message}\n{e.InnerException.StackTrace}"); }
         }
 
         internal static T Clone<T>(T original, Action<Transform> place) where T : Object

@@ -13,6 +13,7 @@ using Xunit;
 public abstract class Play : IDisposable
 {
     readonly StringWriter output = new StringWriter();
+    readonly System.Text.StringBuilder earlier = new System.Text.StringBuilder();
     readonly TextWriter console = Console.Out;
 
     protected Play()
@@ -25,12 +26,18 @@ public abstract class Play : IDisposable
         Program.Start();
     }
 
-    public void Dispose() { Console.SetOut(console); }
+    /// <summary>No script threw while the test played.</summary>
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Assert.DoesNotContain("[exception]", earlier.Append(output).ToString());
+    }
 
     /// <summary>What was printed since the last call.</summary>
     protected string Printed()
     {
         string s = output.ToString();
+        earlier.Append(s);
         output.GetStringBuilder().Clear();
         return s;
     }
