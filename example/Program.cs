@@ -73,11 +73,7 @@ public static class Program
         var active = all.Where(c => c.gameObject.activeInHierarchy).ToList();
         var list = active.Count > 0 ? active : all;
         if (index >= list.Count) { Console.WriteLine("? no " + target + " " + index + " on screen"); return false; }
-        Host.Step(() =>
-        {
-            try { method.Invoke(list[index], null); }
-            catch (TargetInvocationException e) { Console.WriteLine($"[exception] {e.InnerException.GetType().Name}: {e.InnerException.Message}\n{e.InnerException.StackTrace}"); }
-        });
+        Host.Step(() => Host.Call(list[index], method));
         return true;
     }
 

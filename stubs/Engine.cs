@@ -331,9 +331,13 @@ namespace UnityEngine
                         .FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= 1);
                 methods[(type, method)] = m;
             }
-            if (m == null) return;
-            // As in Unity, an exception in a script is logged and the frame goes on.
-            try { m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
+            if (m != null) Call(target, m, m.GetParameters().Length == 0 ? null : args);
+        }
+
+        /// <summary>Calls a script's method; as in Unity, an exception in it is logged and the frame goes on.</summary>
+        public static void Call(Component target, MethodInfo method, object[] args = null)
+        {
+            try { method.Invoke(target, args); }
             catch (TargetInvocationException e) { Console.WriteLine($"[exception] {e.InnerException.GetType().Name}: {e.InnerException.Message}\n{e.InnerException.StackTrace}"); }
         }
 
