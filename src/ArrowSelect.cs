@@ -27,11 +27,12 @@ public class ArrowSelect : MonoBehaviour
         if(!isSelected && PlayerPrefs.GetInt(type.ToString()) > 0 || (int)type == 0)
         {       
             GameManager.Instance.SetArrowType(type);
-            isSelected = true;
             for (int i = 0; i < UIManager.Instance.panelInGame.arrArrowButton.Length; i++)
             {
                 UIManager.Instance.panelInGame.arrArrowButton[i].imgSelect.SetActive(false);
+                UIManager.Instance.panelInGame.arrArrowButton[i].isSelected = false;
             }
+            isSelected = true;
             imgSelect.SetActive(true);
         }
         else if((int)type == 0)

@@ -200,9 +200,7 @@ public class BowControl : MonoBehaviour
 		}
 		arrow.transform.localPosition = Vector3.zero;
 		arrowControl = arrow.GetComponent<ArrowControl>();
-		arrowControl.Init(base.gameObject, mCharType, mTypeArrow);
-		arrowControl.rig.bodyType = RigidbodyType2D.Kinematic;
-		if (mCharType == CHAR_TYPE.PLAYER)
+		if (mCharType == CHAR_TYPE.PLAYER && mTypeArrow != TYPE_ARROW.Default)
 		{
 			// One special arrow is spent per draw. The new count goes to button 1 when it is
 			// selected, otherwise to button 2. At zero stock, the player switches back to Default
@@ -210,6 +208,8 @@ public class BowControl : MonoBehaviour
 			if (mNumArrow > 0)
 			{
 				mNumArrow--;
+				// Saved under the type's name, which is the key SetArrowType reads.
+				PlayerPrefs.SetInt(mTypeArrow.ToString(), mNumArrow);
 				if (UIManager.Instance.panelInGame.arrArrowButton[1].isSelected)
 				{
 					UIManager.Instance.panelInGame.arrArrowButton[1].SetCount(mNumArrow);
@@ -227,8 +227,8 @@ public class BowControl : MonoBehaviour
 				UIManager.Instance.panelInGame.arrArrowButton[2].DeSelect();
 			}
 		}
-		// Saved under the type's name, which is the key SetArrowType reads.
-		PlayerPrefs.SetInt(mTypeArrow.ToString(), mNumArrow);
+		arrowControl.Init(base.gameObject, mCharType, mTypeArrow);
+		arrowControl.rig.bodyType = RigidbodyType2D.Kinematic;
 		arrowShot = false;
 		arrowPrepared = false;
 		arrow.SetActive(true);

@@ -8,11 +8,23 @@ public class CombatTests : Play
     public void FireArrowFromASlotIsSpentAndBurnsTheArcher()
     {
         PlayerPrefs.SetInt(TYPE_ARROW.Fire.ToString(), 5);
+        PlayerPrefs.SetInt(TYPE_ARROW.Freeze.ToString(), 3);
         Menu();
         PlayerPrefs.SetInt(GameConfig.ArrowSelect1, (int)TYPE_ARROW.Fire);
-        Do("click UIManager.Play", "click ArrowSelect.OnClick 1");
-        Assert.True(UI.panelInGame.arrArrowButton[1].isSelected);
+        Do("click UIManager.Play");
         Character archer = Archer();
+        ShootAt(new Vector3(4, 9));
+        Assert.Equal(1, PlayerPrefs.GetInt(BowType.Default.ToString()));
+        Assert.Equal("", UI.panelInGame.arrArrowButton[2].txtCount.text);
+
+        PlayerPrefs.SetInt(GameConfig.ArrowSelect2, (int)TYPE_ARROW.Freeze);
+        UI.panelInGame.arrArrowButton[2].Init(TYPE_ARROW.Freeze);
+        Do("click ArrowSelect.OnClick 1", "click ArrowSelect.OnClick 2");
+        ShootAt(new Vector3(4, 9));
+        Assert.Equal("5", UI.panelInGame.arrArrowButton[1].txtCount.text);
+        Assert.Equal("2", UI.panelInGame.arrArrowButton[2].txtCount.text);
+        Do("click ArrowSelect.OnClick 1");
+        Assert.True(UI.panelInGame.arrArrowButton[1].isSelected);
         ShootAt(archer.body.transform.position);
         Assert.Equal("4", UI.panelInGame.arrArrowButton[1].txtCount.text);
         Assert.Equal(4, PlayerPrefs.GetInt("Fire"));
@@ -89,6 +101,7 @@ public class CombatTests : Play
         ShootAt(new Vector3(8, 4));
         Assert.Equal("0", UI.panelInGame.arrArrowButton[2].txtCount.text);
         ShootAt(new Vector3(8, 4));
+        Assert.Equal(TYPE_ARROW.Default, Host.All<ArrowControl>().Last(a => a.isReleaseBow && a.gameObject.activeSelf).GetType());
         ShootAt(new Vector3(8, 4), holdFrames: 60);
         Assert.True(UI.panelInGame.arrArrowButton[0].imgSelect.activeSelf);
         Assert.False(UI.panelInGame.arrArrowButton[2].imgSelect.activeSelf);

@@ -53,7 +53,7 @@ public class ShopTests : Play
         Assert.False(UI.panelQuest.gameObject.activeSelf);
         Assert.Equal(300, Game.coin);
 
-        Do("click UIManager.BackToMainMenu");
+        Do("click ShopControl.Back", "click UIManager.Play", "frames 600", "click UIManager.BackToMainMenu");
         Shop(300, best: 5);
         Do("click BowElement.Buy 1");
         Assert.Equal("Do You Want To Buy?", UI.panelQuest.txtDescription.text);
@@ -64,6 +64,7 @@ public class ShopTests : Play
         Do("click BowElement.Buy 1");
         Assert.Equal((int)BowType.Freeze_Bow, PlayerPrefs.GetInt(GameConfig.TextBowUse));
         Assert.Same(Game.arrSpriteBow[1], Game.player.bowControl.GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal("READY", UI.panelShop.panelBow.arrBowElement[0].txtBtnName.text);
     }
 
     [Fact]
