@@ -16,6 +16,9 @@ public class CharRunCollision : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		if (other.gameObject.tag == GameConfig.TEXT_TAG_ARROW) {
+			ArrowControl arrow = other.gameObject.GetComponent<ArrowControl>();
+			if (arrow.isCollision || !arrow.isReleaseBow) return;
+			arrow.isCollision = true;
 			character.typeCollision = this.type;
 			other.transform.SetParent(this.gameObject.transform);
 			other.gameObject.GetComponent<ArrowControl> ().SetCollider (this.gameObject.transform, false);

@@ -153,6 +153,7 @@ public class GameManager : MonoBehaviour {
 		gameState = GAME_STATE.IDLE;
 		mNumberEnemy = 1;
 		mNumEnemyActive = 0;
+		mNumberMagic = 0;
 		score = 0;
 		for (int i = arrPosMagicUse.Count - 1; i >= 0; i--) {
 			arrayPositionMagic.Add(arrPosMagicUse[i]);
@@ -271,6 +272,7 @@ public class GameManager : MonoBehaviour {
 	public void Play() {
 		gameState = GAME_STATE.PLAYING;
 		coinInRound = 0;
+		mIsRivive = false;
 		UIManager.Instance.panelInGame.Init ();
 		// Archer difficulty restarts here each round. The enemy cap and spawn interval are reset
 		// only by MainMenuState, and Play leaves them as they are.

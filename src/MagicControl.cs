@@ -55,6 +55,7 @@ public class MagicControl : CharacterBase
         this.land.Init(new Vector3(this.transform.position.x, this.transform.position.y - 0.7f, 0), true);
         this.health.SetCurrentPercent(1);
         health.gameObject.SetActive(true);
+        this.gameObject.GetComponent<Collider2D>().enabled = true;
         gameObject.SetActive(true);
        
     }

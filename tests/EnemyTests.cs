@@ -36,6 +36,10 @@ public class EnemyTests : Play
         Assert.Equal(CHAR_STATE.DEAD, runner.state);
         Assert.Equal(score + 1, Game.score);
         Assert.DoesNotContain(runner, Game.lstEnemy);
+
+        runner = Enemy<CharRun>(score: 10, match: r => r.lstItem.Any(i => i.type != ItemType.Shield && i.gameObject.activeSelf));
+        Fire(runner.lstItem.First(i => i.type != ItemType.Shield).transform.position);
+        Assert.Equal(1f, runner.health.GetPercent());
     }
 
     [Fact]
@@ -92,8 +96,16 @@ public class EnemyTests : Play
             Fire(at + new Vector3(0, 2.2f));
             Frames(20);
             teleported = caster.transform.position != at;
-            if (teleported) Assert.True(caster.shield.gameObject.activeSelf);
-            else caster.Explostion();
+            if (!teleported)
+            {
+                caster.Explostion();
+                continue;
+            }
+            Assert.True(caster.shield.gameObject.activeSelf);
+            at = caster.transform.position;
+            Fire(at + new Vector3(0, 2.2f));
+            Frames(20);
+            Assert.NotEqual(at, caster.transform.position);
         }
         Assert.True(teleported);
     }
@@ -103,15 +115,16 @@ public class EnemyTests : Play
     {
         Round();
         Game.player.isImortal = true;
-        for (int round = 0; round < 2; round++)
+        // Two rounds leave eight casters alive at the replay; four must still come in the third.
+        for (int round = 0; round < 3; round++)
         {
-            Game.AddScore(6);
+            Game.AddScore(31);
             Until(() =>
             {
                 foreach (CharacterBase other in Game.lstEnemy.Where(e => !(e is MagicControl)).ToList()) other.Explostion();
                 foreach (MagicBall ball in Host.All<MagicBall>()) ball.gameObject.SetActive(false);
-                return Game.arrPosMagicUse.Count == 2;
-            }, 20000);
+                return Game.arrPosMagicUse.Count == 4;
+            }, 5000);
             Do("click PanelInGame.Pause", "click PanelPause.RePlay");
             Assert.Empty(Game.arrPosMagicUse);
             Assert.Equal(4, Game.arrayPositionMagic.Count);

@@ -80,6 +80,10 @@ public class ItemTests : Play
         Assert.Equal(start, Game.player.transform.position);
         Assert.True(Game.player.gameObject.activeSelf);
 
+        Do("click PanelInGame.Pause", "click PanelPause.RePlay");
+        Game.player.Explostion();
+        Until(() => UI.riviePanel.gameObject.activeSelf, 600);
+        Do("click RivivePanel.BtnYes");
         Game.player.Explostion();
         Until(() => Game.gameState == GAME_STATE.LOSE, 600);
         Assert.True(UI.panelResult.gameObject.activeSelf);
