@@ -1,12 +1,13 @@
 /*
  * The rate panel. Each CheckIfPromptRateDialogue call is counted in PlayerPrefs, and every third
- * call shows the panel.
+ * call shows the panel. Its two buttons hide it again; BtnRate first opens the store page.
  */
 using UnityEngine;
 
 public class RateUsManager : MonoBehaviour
 {
     const string KEY_RATE_PROMPT = "RatePromptCount";
+    const string ANDROIDURL = "market://details?id=";
 
     public void CheckIfPromptRateDialogue()
     {
@@ -16,5 +17,16 @@ public class RateUsManager : MonoBehaviour
         {
             gameObject.SetActive(true);
         }
+    }
+    public void BtnRate()
+    {
+        SoundManager.Instance.PlaySfx(SoundType.Click);
+        Application.OpenURL(ANDROIDURL + GameConfig.PRODUCT_ID_ANDROID);
+        gameObject.SetActive(false);
+    }
+    public void BtnLater()
+    {
+        SoundManager.Instance.PlaySfx(SoundType.Click);
+        gameObject.SetActive(false);
     }
 }

@@ -99,14 +99,17 @@ public class DuelTests : Play
     [Fact]
     public void TenPointsWinAndTheResultButtonsWork()
     {
+        PlayerPrefs.SetInt("RatePromptCount", 2);
         Start();
         for (int i = 0; i < 10; i++) Duel.AddScore(2);
         string printed = Printed();
         TwoPlayerResult result = UIManagerTwoPlayer.Instance.resultPanel;
         Assert.True(result.gameObject.activeSelf);
         Assert.Equal("Player2 Win", result.txtWiner.text);
-        Assert.Equal(1, PlayerPrefs.GetInt("RatePromptCount"));
+        Assert.True(UIManagerTwoPlayer.Instance.panelRate.gameObject.activeSelf);
         Assert.Contains("[admob] interstitial", printed);
+        Do("click RateUsManager.BtnLater");
+        Assert.False(UIManagerTwoPlayer.Instance.panelRate.gameObject.activeSelf);
         Do("click TwoPlayerResult.ButtonRate");
         Assert.Contains("[url] market://details?id=com.example.archersgame", Printed());
         Do("click TwoPlayerResult.Replay");

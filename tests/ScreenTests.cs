@@ -65,6 +65,10 @@ public class ScreenTests : Play
             Lose();
         }
         Assert.True(UI.rateUs.gameObject.activeSelf);
+        Printed();
+        Do("click RateUsManager.BtnRate");
+        Assert.Contains("[url] market://details?id=" + GameConfig.PRODUCT_ID_ANDROID, Printed());
+        Assert.False(UI.rateUs.gameObject.activeSelf);
     }
 
     [Fact]
