@@ -298,7 +298,9 @@ public static class Scenes
         foreach (float[] p in magic) gm.arrayPositionMagic.Add(Obj("MagicPosition", gm.transform, p[0], p[1]));
 
         Character player = Archer("Player", gm.transform, -6, -2.5f, false);
-        player.shield = Item(ItemType.Shield, player.transform, 3, 0.5f, 2.2f, 0.55f);
+        // A narrow board from the legs to the top of the head, just in front of the body: the
+        // bow holds and looses the player's own arrows further right, so they never touch it.
+        player.shield = Item(ItemType.Shield, player.transform, 3, 0.2f, 1.7f, 0.4f, 0.35f);
         gm.player = player;
 
         SpearMan spear = Ragdoll<SpearMan>("SpearMan", gm.transform, -3.5f, -4f, false);

@@ -109,6 +109,10 @@ public class ItemTests : Play
         Do("click PanelGetShield.BtnYes");
         Item shield = Game.player.shield;
         Assert.True(shield.gameObject.activeSelf);
+        Character archer = Archer();
+        ShootAt(archer.body.transform.position);
+        Frames(20);
+        Assert.True(archer.health.GetPercent() < 1);
         for (int i = 0; i < shield.numberAttack; i++)
             Fire(Game.player.body.transform.position + new Vector3(1.5f, 0), direction: -1);
         Assert.False(shield.gameObject.activeSelf);
