@@ -34,6 +34,7 @@ public class Bezier : MonoBehaviour
 			Vector3 vector = (1f - num) * ((1f - num) * fromPos + num * midPos) + num * ((1f - num) * midPos + num * toPos);
 			list.Add(vector);
 		}
+		list.Add(toPos);
 		return list;
 	}
 

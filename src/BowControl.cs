@@ -412,7 +412,7 @@ public class BowControl : MonoBehaviour
 		{
 			mShootTarget = true;
 			Vector3 vector = GetParableInitialVelocity(base.transform.position, GameManager.Instance.player.transform.position);
-			mAngleZAI = Quaternion.LookRotation(vector).eulerAngles.z;
+			mAngleZAI = Mathf.Atan2(-vector.y, -vector.x) * Mathf.Rad2Deg;
 		}
 		else
 		{

@@ -81,6 +81,8 @@ public class BowElement : MonoBehaviour
         txtBtnName.text = mTextReady;
         imgBG.sprite = arrSpriteBG[1];
         imgButton.sprite = arrSpriteButton[1];
+        mSpriteState.pressedSprite = arrSpriteBG[4];
+        gameObject.GetComponent<Button>().spriteState = mSpriteState;
         coin.SetActive(false);
         FBAnalytics.Instance.OnBuyEvent("BuyBow", type.ToString());
     }

@@ -146,7 +146,7 @@ public class BowTwoPlayer : MonoBehaviour
         {
             mAngleZLeftHand = mAngleZ * 1.4f;
             mAngleZHead = mAngleZ * 0.5f;
-            mAngleZHead = Mathf.Clamp(mAngleZ, -20, 20);
+            mAngleZHead = Mathf.Clamp(mAngleZHead, -20, 20);
             mAngleZ = Mathf.Clamp(mAngleZ, -60, 60);
             mAngleZLeftHand = Mathf.Clamp(mAngleZLeftHand, -80, 80);
 
@@ -184,7 +184,7 @@ public class BowTwoPlayer : MonoBehaviour
         {
             mAngleZLeftHand = mAngleZ * 1.4f;
             mAngleZHead = mAngleZ * 0.5f;
-            mAngleZHead = Mathf.Clamp(mAngleZ, -20, 20);
+            mAngleZHead = Mathf.Clamp(mAngleZHead, -20, 20);
             mAngleZ = Mathf.Clamp(mAngleZ, -60, 60);
             mAngleZLeftHand = Mathf.Clamp(mAngleZLeftHand, -80, 80);
 

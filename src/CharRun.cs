@@ -147,6 +147,7 @@ public class CharRun : CharacterBase {
 				}
 				if (mTimeEffect < 0) {
 					this.state = CHAR_STATE.IDLE;
+					mIsAnimFreeze = false;
 					animator.Play (GameConfig.TextAnimRun);
 					land.Move ();
 				}
@@ -182,7 +183,7 @@ public class CharRun : CharacterBase {
 		case CHAR_STATE.FREEZE: {
 				mTimeSubEffect -= Time.deltaTime;
 				if (mTimeSubEffect < 0) {
-					this.state = CHAR_STATE.IDLE;
+					this.subState = CHAR_STATE.IDLE;
 					SetdefaultSkin ();
 				}
 				break;

@@ -74,11 +74,10 @@ public class CharTwoPlayer : CharacterBase
         rightHand.transform.position = position;
         rightHand.transform.rotation = rotation;
         rotation = Quaternion.LookRotation(rightHand.transform.position);
-        rotation.x = 0;
-        rotation.y = 0;
+        rotation.eulerAngles = new Vector3(0f, 0f, rotation.eulerAngles.z);
         if (playerNum == 2)
         {
-            rotation.z = rotation.z + 180f;
+            rotation.eulerAngles = rotation.eulerAngles + new Vector3(0f, 0f, 180f);
         }
         rightArm.transform.rotation = rotation;
     }
@@ -235,7 +234,7 @@ public class CharTwoPlayer : CharacterBase
         rightArm.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[5];
         rightHand.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[6];
         rightHand1.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[7];
-        leftFinger.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[4];
+        rightFinger.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[8];
         body.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[9];
         leftLeg.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[13];
         leftLegBot.GetComponent<SpriteRenderer>().sprite = TwoPlayerManager.Instance.arrSkin[rand].arrSprite[14];

@@ -90,7 +90,7 @@ public class Character : CharacterBase
         rightArm.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[5];
         rightHand.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[6];
         rightHand1.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[7];
-        leftFinger.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[4];
+        rightFinger.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[8];
         body.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[9];
         leftLeg.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[13];
         leftLegBot.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSkin[index].arrSprite[14];
@@ -248,7 +248,7 @@ public class Character : CharacterBase
                 if (mTimeSubEffect < 0)
                 {
 
-                    state = CHAR_STATE.IDLE;
+                    subState = CHAR_STATE.IDLE;
                     SetdefaultSkin();
 
                 }

@@ -108,12 +108,13 @@ public class MagicControl : CharacterBase
                 if (this.mIsAnimFreeze == false)
                 {
                     this.animator.Play("enemy2_freeze");
-                    this.mIsAnimFreeze = false;
+                    this.mIsAnimFreeze = true;
                 }
                 this.mTimeEffect -= Time.deltaTime;
                 if (this.mTimeEffect < 0)
                 {
                     this.state = CHAR_STATE.IDLE;
+                    this.mIsAnimFreeze = false;
                     this.animator.Play("enemy3_idle");
                 }
                 break;
@@ -144,7 +145,7 @@ public class MagicControl : CharacterBase
                 this.mTimeSubEffect -= Time.deltaTime;
                 if (this.mTimeSubEffect < 0)
                 {
-                    this.state = CHAR_STATE.IDLE;
+                    this.subState = CHAR_STATE.IDLE;
                     this.SetdefaultSkin();
                 }
                 break;

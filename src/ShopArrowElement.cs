@@ -18,6 +18,7 @@ public class ShopArrowElement : MonoBehaviour
         mBtnBG = gameObject.GetComponent<Button>();
         mSpriteState = new SpriteState();
         mSpriteState.pressedSprite = spriteBGPress;
+        mBtnBG.spriteState = mSpriteState;
         txtNumber.text = PlayerPrefs.GetInt(type.ToString()).ToString();
         txtPrice.text = "" + price;
     }

@@ -2,8 +2,9 @@
  * Runs a two-player round. Start calls Init, which resets both players, the scores, the star timer
  * and every trap, then rebuilds the in-game UI and restarts the background music. Each point goes
  * through AddScore, which updates that player's score label, arms a random number of traps the
- * first time either score passes five, and calls Win once either score reaches ten. Update counts
- * play time and spawns a pooled star every twenty seconds. Only the first instance becomes
+ * first time either score passes five, and calls Win, which ends the round, once either score
+ * reaches ten. While the round is played, Update counts play time and spawns a pooled star every
+ * twenty seconds. Only the first instance becomes
  * Instance, and later copies destroy themselves.
  */
 using PathologicalGames;
@@ -62,6 +63,10 @@ public class TwoPlayerManager : MonoBehaviour
     StarControl mStar;
     void Update()
     {
+        if (gameState != GAME_STATE.PLAYING)
+        {
+            return;
+        }
         timePlay += Time.deltaTime;
         // The timer restarts at zero on each spawn, so for example at 20.01 s a star appears and
         // counting begins again from 0.
@@ -77,6 +82,7 @@ public class TwoPlayerManager : MonoBehaviour
     }
     public void Init()
     {
+        gameState = GAME_STATE.PLAYING;
         player1.Init(1);
         player2.Init(2);
         player1.DeActiveImortal();
@@ -147,6 +153,7 @@ public class TwoPlayerManager : MonoBehaviour
 
     public void Win()
     {
+        gameState = GAME_STATE.WIN;
         UIManagerTwoPlayer.Instance.SetResult();
         UIManagerTwoPlayer.Instance.RateCheck();
         AdmobController.instance.showInterstitial();

@@ -40,7 +40,7 @@ public class CombatTests : Play
     {
         Round();
         Character archer = Archer();
-        archer.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Freeze));
+        archer.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Freeze, TYPE_ARROW.Freeze));
         Assert.Equal(CHAR_STATE.FREEZE, archer.state);
         Frames(290);
         Assert.Equal(CHAR_STATE.FREEZE, archer.state);

@@ -46,6 +46,8 @@ public class DuelTests : Play
         Assert.Equal(2, Panel.sliderPlayer1.value);
         Shoot(2);
         Assert.Equal(1, Panel.sliderPlayer1.value);
+        Assert.Equal(0, Duel.player1.rightArm.transform.eulerAngles.z, 1);
+        Assert.Equal(180, Duel.player2.rightArm.transform.eulerAngles.z, 1);
         Shoot(1);
         Assert.Equal(CHAR_STATE.DEAD, Duel.player2.state);
         Assert.Equal(0, Panel.sliderPlayer2.value);

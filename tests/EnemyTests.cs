@@ -13,7 +13,7 @@ public class EnemyTests : Play
         float x = runner.transform.position.x;
         Frames(30);
         Assert.True(runner.transform.position.x < x - 0.5f);
-        runner.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Freeze));
+        runner.SetCollisionLegLeft(Vector3.zero, Arrow(TYPE_ARROW.Freeze, TYPE_ARROW.Freeze));
         x = runner.transform.position.x;
         Frames(200);
         Assert.Equal(x, runner.transform.position.x);

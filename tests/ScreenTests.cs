@@ -126,7 +126,7 @@ public class ScreenTests : Play
         Frames(1);
         Bezier bezier = Find<Bezier>();
         var copies = Host.Objects.Where(o => o.name == bezier.prefabs.name && o != bezier.prefabs).ToList();
-        Assert.Equal(10, copies.Count);
+        Assert.Equal(11, copies.Count);
         Assert.Equal(new Vector3(-8, 4, 0), copies[0].transform.position);
         Assert.Equal(new Vector3(0, 5, 0), copies[5].transform.position);
     }
