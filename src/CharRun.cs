@@ -57,7 +57,7 @@ public class CharRun : CharacterBase {
 		mIsAnimFreeze = false;
 		state = CHAR_STATE.IDLE;
 		subState = CHAR_STATE.IDLE;
-		fi = CHAR_TYPE.ENEMY;
+		charType = CHAR_TYPE.ENEMY;
 		mNumBeHit = 0;
 		animator.enabled = true;
 		gameObject.SetActive (true);

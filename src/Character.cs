@@ -39,7 +39,7 @@ public class Character : CharacterBase
         ResetListArrowItem();
         if (charType == CHAR_TYPE.PLAYER)
         {
-            fi = CHAR_TYPE.PLAYER;
+            this.charType = CHAR_TYPE.PLAYER;
             shield.gameObject.SetActive(false);
             RandomItemArmor();
             SetSkin();
@@ -49,7 +49,7 @@ public class Character : CharacterBase
             SetdefaultSkin();
         }
         
-        fi = charType;
+        this.charType = charType;
         typeCollision = TYPE_COLLISION.NULL;
         mNumBeHit = 0;
 
@@ -110,7 +110,7 @@ public class Character : CharacterBase
 
     public void RotationRightHand(Quaternion rotation, Vector3 position)
     {
-        if (fi == CHAR_TYPE.ENEMY)
+        if (charType == CHAR_TYPE.ENEMY)
         {
             mRotationTmp = Quaternion.LookRotation(position - rightArm.transform.position, Vector3.forward);
             rightArm.transform.rotation = Quaternion.Slerp(rightArm.transform.rotation, mRotationTmp, mSpeed * Time.deltaTime);
@@ -122,7 +122,7 @@ public class Character : CharacterBase
             mRotationTmp.x = 0;
 
         }
-        if (fi == CHAR_TYPE.ENEMY)
+        if (charType == CHAR_TYPE.ENEMY)
             mRotationTmp.z += 180f;
         rotation.eulerAngles += new Vector3(0, 0, 90);
         rightHand.transform.position = position;
@@ -159,7 +159,7 @@ public class Character : CharacterBase
         {
             lstItem[i].Release();
         }
-        if (fi == CHAR_TYPE.ENEMY)
+        if (charType == CHAR_TYPE.ENEMY)
         {
             if (state == CHAR_STATE.DEAD) return;
             GameManager.Instance.AddScore(1);
@@ -267,7 +267,7 @@ public class Character : CharacterBase
         {
             ResetListArrowItem();
             Reset();
-            if (fi == CHAR_TYPE.ENEMY) {
+            if (charType == CHAR_TYPE.ENEMY) {
                 PathologicalGames.PoolManager.Pools["Pool"].Despawn(transform);
                     } else
             {
@@ -285,7 +285,7 @@ public class Character : CharacterBase
     {
         base.Reset();
         rightHand.transform.position = rightHandNeo.transform.position;
-        if (fi == CHAR_TYPE.ENEMY)
+        if (charType == CHAR_TYPE.ENEMY)
         {
             leftHand.transform.eulerAngles = GameConfig.rotEnemy;
         }
@@ -329,7 +329,7 @@ public class Character : CharacterBase
             case ItemType.ArmorHead6:
                 item = PathologicalGames.PoolManager.Pools["Pool"].Spawn(type.ToString()).GetComponent<Item>();
                 item.SetOwner(this);
-                if (fi == CHAR_TYPE.ENEMY)
+                if (charType == CHAR_TYPE.ENEMY)
                 {
                     item.Init(new Vector3(transform.position.x, transform.position.y + 0.65f, transform.position.z));
                     item.spriteRender.flipX = true;
@@ -366,7 +366,7 @@ public class Character : CharacterBase
     {
         if (lstItem.Count > 0) return;
         ItemType itemType = ItemType.Limit;
-        if (fi == CHAR_TYPE.ENEMY)
+        if (charType == CHAR_TYPE.ENEMY)
         {
             if (GameManager.Instance.score > 5)
             {

@@ -97,7 +97,7 @@ public class CharacterBase : MonoBehaviour
     protected float mTimeEffect;
     protected float mTimeSubEffect;
     protected bool mAttackEffect;
-    protected CHAR_TYPE fi;
+    protected CHAR_TYPE charType;
 
     #region Set Collision For Character
     protected CHAR_STATE subState;
@@ -647,6 +647,6 @@ public class CharacterBase : MonoBehaviour
 
     public CHAR_TYPE GetCharType()
     {
-        return fi;
+        return charType;
     }
 }

@@ -154,7 +154,7 @@ public class SpearMan : CharacterBase
             mArrowControl = mArrow.GetComponent<ArrowControl>();
             // The thrower's own object is passed as the owner. The arrow is initialised with the
             // default type every time.
-            mArrowControl.Init(gameObject, fi, TYPE_ARROW.Default);
+            mArrowControl.Init(gameObject, charType, TYPE_ARROW.Default);
         }
     }
 
