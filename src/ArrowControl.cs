@@ -94,8 +94,8 @@ public class ArrowControl : MonoBehaviour
 			float z2 = Mathf.Atan2(vector2.y, vector2.x) * 57.29578f;
 			base.transform.eulerAngles = new Vector3(0f, 0f, z2);
 		}
-		// Only the bottom and right edges are tested, against GameManager.screenSzie.
-		if (!isCollision && (base.transform.position.y < (0f - GameManager.screenSzie.y) || base.transform.position.x > GameManager.screenSzie.x))
+		// Only the bottom and right edges are tested, against GameManager.screenSize.
+		if (!isCollision && (base.transform.position.y < (0f - GameManager.screenSize.y) || base.transform.position.x > GameManager.screenSize.x))
 		{
 			Reset();
 		}

@@ -83,9 +83,9 @@ public class ArrowTwoPlayer : ArrowControl
             }
         }
         
-        // Falling below the negated half-height held in screenSzie counts as leaving the screen,
+        // Falling below the negated half-height held in screenSize counts as leaving the screen,
         // and the inherited Reset handles the arrow from there.
-        if (transform.position.y < -TwoPlayerManager.screenSzie.y)
+        if (transform.position.y < -TwoPlayerManager.screenSize.y)
         {
             Reset();
         }

@@ -149,7 +149,7 @@ public class BowControl : MonoBehaviour
 	{
 		// After ReleaseBow turns the bow into a falling body, the bow is hidden once it drops
 		// below the screen.
-		if (base.transform.position.y < (0f - GameManager.screenSzie.y))
+		if (base.transform.position.y < (0f - GameManager.screenSize.y))
 		{
 			base.gameObject.SetActive(false);
 		}

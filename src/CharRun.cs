@@ -112,7 +112,7 @@ public class CharRun : CharacterBase {
 
 		// Falling below the bottom of the screen despawns the runner; this check comes before the
 		// state gate, so it also happens outside PLAYING.
-		if (pos.y < -GameManager.screenSzie.y) {
+		if (pos.y < -GameManager.screenSize.y) {
 			Reset ();
 			PoolManager.Pools[GameConfig.TextPool].Despawn (this.transform);
 		}

@@ -123,7 +123,7 @@ public class CharTwoPlayer : CharacterBase
                 break;
             case CHAR_STATE.DEAD:
                 Vector3 pos = transform.position;
-                if (pos.y > -TwoPlayerManager.screenSzie.y)
+                if (pos.y > -TwoPlayerManager.screenSize.y)
                 {
                     mTimeDead += Time.deltaTime;
                     if (mTimeDead > 2)
@@ -146,7 +146,7 @@ public class CharTwoPlayer : CharacterBase
         }
 
         //reset position
-        if (transform.position.y < -(TwoPlayerManager.screenSzie.y + 2))
+        if (transform.position.y < -(TwoPlayerManager.screenSize.y + 2))
         {
             Init(playerNum);
         }

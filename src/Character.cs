@@ -210,7 +210,7 @@ public class Character : CharacterBase
                 }
                 break;
             case CHAR_STATE.DEAD:
-                if (transform.position.y > -TwoPlayerManager.screenSzie.y)
+                if (transform.position.y > -TwoPlayerManager.screenSize.y)
                 {
                     mTimeDead += Time.deltaTime;
                     if (mTimeDead > 2)
@@ -263,7 +263,7 @@ public class Character : CharacterBase
                 }
                 break;
         }
-        if(transform.position.y <  -GameManager.screenSzie.y)
+        if(transform.position.y <  -GameManager.screenSize.y)
         {
             ResetListArrowItem();
             Reset();

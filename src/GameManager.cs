@@ -19,7 +19,7 @@ public class GameManager : MonoBehaviour {
 	/// World position of the screen's top-right corner, set in Awake. Runners spawn at its x, and
 	/// CharRun despawns below its negative y.
 	/// </summary>
-	static public Vector3 screenSzie;
+	static public Vector3 screenSize;
 
 	public GameMode gameMode;
 
@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour {
 	{
 		mNumberPlay = 0;
 		mPosOrgPlayer = this.player.transform.position;
-		screenSzie = Camera.main.ScreenToWorldPoint (new Vector3(Screen.width, Screen.height, 0));
+		screenSize = Camera.main.ScreenToWorldPoint (new Vector3(Screen.width, Screen.height, 0));
 
 		// The first instance stays, and any later one destroys its own object.
 		if (_instance == null) {
@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour {
 				case TYPE_ENEMY.ARCHER:
 					pos.x = Random.Range (GameConfig.limitLeftX, GameConfig.limitRightX);
 					// y lies between the player's height and 1.5 below the top of the screen.
-					pos.y = Random.Range (this.player.transform.position.y, screenSzie.y - 1.5f);
+					pos.y = Random.Range (this.player.transform.position.y, screenSize.y - 1.5f);
 					Character character = PoolManager.Pools [GameConfig.TextPool].Spawn (GameConfig.TextArchers).gameObject.GetComponent<Character> ();
 					character.transform.position = pos;
 					character.Init (CHAR_TYPE.ENEMY);
@@ -213,7 +213,7 @@ public class GameManager : MonoBehaviour {
 					break;
 				case TYPE_ENEMY.TANKER:
 					pos.y = this.player.transform.position.y - 0.3f;
-					pos.x = screenSzie.x;
+					pos.x = screenSize.x;
 					CharRun characterRun = PoolManager.Pools [GameConfig.TextPool].Spawn (GameConfig.TextTanker).gameObject.GetComponent<CharRun> ();
 					characterRun.transform.position = pos;
 					characterRun.Init ();

@@ -100,7 +100,7 @@ public class Item : MonoBehaviour
     }
     void Update()
     {
-        if (transform.position.y < -GameManager.screenSzie.y)
+        if (transform.position.y < -GameManager.screenSize.y)
         {
             Reset();
         }

@@ -44,7 +44,7 @@ public class MagicBall : MonoBehaviour
         mVelocity.z = 0;
         float elapse_time = 0;
 
-        while (transform.position.y > -GameManager.screenSzie.y)
+        while (transform.position.y > -GameManager.screenSize.y)
         {
             transform.Translate(-Vx * Time.deltaTime, (Vy - (mGravity * elapse_time)) * Time.deltaTime, 0);
             mVelocity.y += (Vy - (mGravity * elapse_time)) * Time.deltaTime;

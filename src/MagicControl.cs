@@ -61,7 +61,7 @@ public class MagicControl : CharacterBase
     }
     private void Update()
     {
-        if (transform.position.y<-GameManager.screenSzie.y)
+        if (transform.position.y<-GameManager.screenSize.y)
         {
             Reset();
             PoolManager.Pools["Pool"].Despawn(this.transform);

@@ -32,7 +32,7 @@ public class ResizeCamera : MonoBehaviour
         float bottomScreenY = Mathf.Abs(bottomSpriteY) - mCamera.orthographicSize;
         bottomScreenY = bottomScreenY * Mathf.Sign(bottomSpriteY);
         mCamera.transform.position = new Vector3(bgResize.transform.position.x, bottomScreenY, v.z);
-        GameManager.screenSzie = new Vector3(screenWidth / 2, height / 2, 0);
+        GameManager.screenSize = new Vector3(screenWidth / 2, height / 2, 0);
     }
   
 }

@@ -7,7 +7,7 @@ public class StarControl : MonoBehaviour
     public void Init()
     {
         int rand = Random.Range(0, 2) * 2 - 1;
-        transform.position = new Vector3(rand * TwoPlayerManager.screenSzie.x, 0);
+        transform.position = new Vector3(rand * TwoPlayerManager.screenSize.x, 0);
         speed = 4 * rand;
         gameObject.SetActive(true);
     }
@@ -21,7 +21,7 @@ public class StarControl : MonoBehaviour
 
         transform.Translate(Vector3.left * speed * Time.deltaTime);
         Vector3 pos = transform.position;
-        if (pos.x < -TwoPlayerManager.screenSzie.x || transform.position.x > TwoPlayerManager.screenSzie.x)
+        if (pos.x < -TwoPlayerManager.screenSize.x || transform.position.x > TwoPlayerManager.screenSize.x)
         {
             gameObject.SetActive(false);
         }

@@ -19,7 +19,7 @@ public class TwoPlayerManager : MonoBehaviour
 
     static TwoPlayerManager _instance;
 
-    public static Vector3 screenSzie;
+    public static Vector3 screenSize;
 
     public CharTwoPlayer player1;
 
@@ -28,7 +28,7 @@ public class TwoPlayerManager : MonoBehaviour
     void Awake()
     {
         // The top-right screen corner in world units, taken from the main camera on each Awake.
-        screenSzie = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        screenSize = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 
         if (_instance != null)
         {

@@ -121,8 +121,8 @@ public class ScreenTests : Play
         Assert.Same(bg.arrSpriteLand[theme], bg.land.sprite);
         Assert.Same(bg.arrSpriteTree[theme], bg.tree.sprite);
         Assert.Equal(5, Camera.main.orthographicSize);
-        Assert.Equal(8.89f, GameManager.screenSzie.x, 2);
-        Assert.Equal(5f, GameManager.screenSzie.y, 2);
+        Assert.Equal(8.89f, GameManager.screenSize.x, 2);
+        Assert.Equal(5f, GameManager.screenSize.y, 2);
         Frames(1);
         Bezier bezier = Find<Bezier>();
         var copies = Host.Objects.Where(o => o.name == bezier.prefabs.name && o != bezier.prefabs).ToList();
