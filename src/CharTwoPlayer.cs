@@ -62,10 +62,10 @@ public class CharTwoPlayer : CharacterBase
         UIManagerTwoPlayer.Instance.inGamePanel.SetHealth(2, playerNum);
         gameObject.SetActive(true);
     }
-    public void RotationLeftHand(Vector3 eurlerAngle)
+    public void RotationLeftHand(Vector3 eulerAngle)
     {
-        eurlerAngle.z = 90 + eurlerAngle.z;
-        leftArm.transform.eulerAngles = Vector3.Lerp(leftArm.transform.eulerAngles, eurlerAngle, 1f);
+        eulerAngle.z = 90 + eulerAngle.z;
+        leftArm.transform.eulerAngles = Vector3.Lerp(leftArm.transform.eulerAngles, eulerAngle, 1f);
     }
 
     public void RotationRightHand(Quaternion rotation, Vector3 position)
@@ -152,10 +152,10 @@ public class CharTwoPlayer : CharacterBase
         }
     }
 
-    public void RotationHead(Vector3 eurlerAngle)
+    public void RotationHead(Vector3 eulerAngle)
     {
-        eurlerAngle.z = (eurlerAngle.z);
-        head.transform.eulerAngles = eurlerAngle;
+        eulerAngle.z = (eulerAngle.z);
+        head.transform.eulerAngles = eulerAngle;
     }
 
     public override void Dead()

@@ -101,11 +101,11 @@ public class Character : CharacterBase
 
     }
 
-    public void RotationLeftHand(Vector3 eurlerAngle)
+    public void RotationLeftHand(Vector3 eulerAngle)
     {
 
-        eurlerAngle.z = 90 + eurlerAngle.z;
-        leftArm.transform.eulerAngles = Vector3.Lerp(leftArm.transform.eulerAngles, eurlerAngle, mSpeed * Time.deltaTime);
+        eulerAngle.z = 90 + eulerAngle.z;
+        leftArm.transform.eulerAngles = Vector3.Lerp(leftArm.transform.eulerAngles, eulerAngle, mSpeed * Time.deltaTime);
     }
 
     public void RotationRightHand(Quaternion rotation, Vector3 position)
@@ -128,10 +128,10 @@ public class Character : CharacterBase
         rightHand.transform.position = position;
         rightHand.transform.rotation = Quaternion.Slerp(rightHand.transform.rotation, rotation, mSpeed * Time.deltaTime);
     }
-    public void RotationHead(Vector3 eurlerAngle)
+    public void RotationHead(Vector3 eulerAngle)
     {
-        eurlerAngle.z = eurlerAngle.z;
-        head.transform.eulerAngles = eurlerAngle;
+        eulerAngle.z = eulerAngle.z;
+        head.transform.eulerAngles = eulerAngle;
     }
     public override void Dead()
     {

@@ -73,7 +73,7 @@ public class GameManager : MonoBehaviour {
 	/// Passed with mTimeShoot to each archer's SetHardMode. Play sets the two to 2 and 10, and
 	/// AddScore lowers mTimeShoot and raises this as the score grows.
 	/// </summary>
-	float mPerentTarget;
+	float mPercentTarget;
 
 	bool mIsRivive;
 
@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour {
 					Character character = PoolManager.Pools [GameConfig.TextPool].Spawn (GameConfig.TextArchers).gameObject.GetComponent<Character> ();
 					character.transform.position = pos;
 					character.Init (CHAR_TYPE.ENEMY);
-					character.SetHardMode (mPerentTarget, mTimeShoot);
+					character.SetHardMode (mPercentTarget, mTimeShoot);
 					// Once the player has been hit, an archer with no items gets an apple 3 times
 					// in 4, since Range(0, 4) gives 0 to 3.
 					if (player.GetNumBeHit () > 0 && Random.Range (0, 4) <= 2 && character.lstItem.Count == 0) {
@@ -277,7 +277,7 @@ public class GameManager : MonoBehaviour {
 		// Archer difficulty restarts here each round. The enemy cap and spawn interval are reset
 		// only by MainMenuState, and Play leaves them as they are.
 		mTimeShoot = 2f;
-		mPerentTarget = 10;
+		mPercentTarget = 10;
 		SoundManager.Instance.StopMusic ();
 		SoundManager.Instance.PlayMusic (SoundType.bg, true);
 	}
@@ -292,22 +292,22 @@ public class GameManager : MonoBehaviour {
 			mNumberEnemy = 4;
 			mMaxTimeSpawnEnemy = 2.5f;
 			mTimeShoot = 1f;
-			mPerentTarget = 70;
+			mPercentTarget = 70;
 		} else if (this.score > 30) {
 			mNumberEnemy = 4;
 			mMaxTimeSpawnEnemy = 2.5f;
 			mTimeShoot = 1f;
-			mPerentTarget = 40;
+			mPercentTarget = 40;
 		} else if (this.score > 20) {
 			mNumberEnemy = 3;
 			mMaxTimeSpawnEnemy = 3.5f;
 			mTimeShoot = 1f;
-			mPerentTarget = 30;
+			mPercentTarget = 30;
 		} else if (this.score > 5) {
 			mNumberEnemy = 2;
 			mMaxTimeSpawnEnemy = 4f;
 			mTimeShoot = 1.5f;
-			mPerentTarget = 20;
+			mPercentTarget = 20;
 		}
 	}
 
