@@ -80,22 +80,22 @@ public class ArrowControl : MonoBehaviour
 		{
 			if (rig.velocity != Vector2.zero && mIsRotation)
 			{
-				Vector3 vector = rig.velocity;
-				// Atan2 gives radians and the factor turns them into degrees, so a velocity of (1,
-				// 1) gives 45.
-				float z = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
+				Vector3 velocity = rig.velocity;
+				// Atan2 gives radians and Rad2Deg turns them into degrees, so a velocity of (1, 1)
+				// gives 45.
+				float angle = Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg;
 				// Player arrows keep their current y angle, while enemy arrows force it to 0.
-				base.transform.eulerAngles = new Vector3(0f, base.transform.eulerAngles.y, z);
+				transform.eulerAngles = new Vector3(0f, transform.eulerAngles.y, angle);
 			}
 		}
 		else if (rig.velocity != Vector2.zero && mIsRotation)
 		{
-			Vector3 vector2 = rig.velocity;
-			float z2 = Mathf.Atan2(vector2.y, vector2.x) * 57.29578f;
-			base.transform.eulerAngles = new Vector3(0f, 0f, z2);
+			Vector3 velocity = rig.velocity;
+			float angle = Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg;
+			transform.eulerAngles = new Vector3(0f, 0f, angle);
 		}
 		// Only the bottom and right edges are tested, against GameManager.screenSize.
-		if (!isCollision && (base.transform.position.y < (0f - GameManager.screenSize.y) || base.transform.position.x > GameManager.screenSize.x))
+		if (!isCollision && (transform.position.y < -GameManager.screenSize.y || transform.position.x > GameManager.screenSize.x))
 		{
 			Reset();
 		}
@@ -129,10 +129,10 @@ public class ArrowControl : MonoBehaviour
 		effectFreeze.SetActive(false);
 		particlePosion.SetActive(false);
 		// The active check stops a second Reset from despawning the same transform again.
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
-			global::PathologicalGames.PoolManager.Pools["Pool"].Despawn(base.transform);
-			base.gameObject.SetActive(false);
+			PoolManager.Pools["Pool"].Despawn(transform);
+			gameObject.SetActive(false);
 		}
 	}
 

@@ -25,9 +25,9 @@ public class BackGround : MonoBehaviour
 
 	public void Init()
 	{
-		int num = Random.Range(0, 2);
-		background.sprite = arrSpriteBG[num];
-		land.sprite = arrSpriteLand[num];
-		tree.sprite = arrSpriteTree[num];
+		int theme = Random.Range(0, 2);
+		background.sprite = arrSpriteBG[theme];
+		land.sprite = arrSpriteLand[theme];
+		tree.sprite = arrSpriteTree[theme];
 	}
 }

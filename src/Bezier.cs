@@ -27,12 +27,12 @@ public class Bezier : MonoBehaviour
 	public List<Vector3> GetBezier(Vector3 fromPos, Vector3 midPos, Vector3 toPos)
 	{
 		List<Vector3> list = new List<Vector3>();
-		for (float num = 0f; num < 1f; num += 0.1f)
+		for (float t = 0f; t < 1f; t += 0.1f)
 		{
 			// Quadratic Bezier in nested-lerp form. At t = 0.5 with points (0,0), (1,2) and (2,0),
 			// this gives 0.5*(0.5,1) + 0.5*(1.5,1) = (1,1).
-			Vector3 vector = (1f - num) * ((1f - num) * fromPos + num * midPos) + num * ((1f - num) * midPos + num * toPos);
-			list.Add(vector);
+			Vector3 point = (1f - t) * ((1f - t) * fromPos + t * midPos) + t * ((1f - t) * midPos + t * toPos);
+			list.Add(point);
 		}
 		list.Add(toPos);
 		return list;
@@ -48,7 +48,7 @@ public class Bezier : MonoBehaviour
 		{
 			if (i >= arrGameObject.Count)
 			{
-				arrGameObject.Add(Object.Instantiate(prefabs, bezier[i], base.transform.rotation));
+				arrGameObject.Add(Object.Instantiate(prefabs, bezier[i], transform.rotation));
 			}
 			else
 			{

@@ -134,24 +134,24 @@ public class BowControl : MonoBehaviour
 		arrowStartX = 0.4f;
 		stringPullout = stringRestPosition;
 		mAngleZAI = Random.Range(-60, 60);
-		mAIAngle = base.transform.eulerAngles;
+		mAIAngle = transform.eulerAngles;
 		// Only the player's bow reads the saved bow choice, which sets both its sprite and,
 		// through LaucherArrow, the sub type.
 		if (charType == CHAR_TYPE.PLAYER)
 		{
 			bowType = (BowType)PlayerPrefs.GetInt("Bow");
-			base.gameObject.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSpriteBow[(int)bowType];
+			gameObject.GetComponent<SpriteRenderer>().sprite = GameManager.Instance.arrSpriteBow[(int)bowType];
 		}
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	private void Update()
 	{
 		// After ReleaseBow turns the bow into a falling body, the bow is hidden once it drops
 		// below the screen.
-		if (base.transform.position.y < (0f - GameManager.screenSize.y))
+		if (transform.position.y < -GameManager.screenSize.y)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (character.state == CHAR_STATE.FREEZE || character.state == CHAR_STATE.DEAD || ((GameManager.Instance.gameState != GAME_STATE.PLAYING && GameManager.Instance.gameState != GAME_STATE.IDLE) && GameManager.Instance.gameState != GAME_STATE.TUTORIAL))
 		{
@@ -188,8 +188,8 @@ public class BowControl : MonoBehaviour
 		arrow = null;
 		// The arrow comes from the pool named "Pool" and is parented to the bow, so it follows the
 		// bow until shot. The enemy's arrow is turned 180 degrees to face the other way.
-		arrow = global::PathologicalGames.PoolManager.Pools["Pool"].Spawn("Arrow").gameObject;
-		arrow.transform.parent = base.transform;
+		arrow = PathologicalGames.PoolManager.Pools["Pool"].Spawn("Arrow").gameObject;
+		arrow.transform.parent = transform;
 		if (mCharType == CHAR_TYPE.PLAYER)
 		{
 			arrow.transform.localEulerAngles = Vector3.zero;
@@ -227,7 +227,7 @@ public class BowControl : MonoBehaviour
 				UIManager.Instance.panelInGame.arrArrowButton[2].DeSelect();
 			}
 		}
-		arrowControl.Init(base.gameObject, mCharType, mTypeArrow);
+		arrowControl.Init(gameObject, mCharType, mTypeArrow);
 		arrowControl.rig.bodyType = RigidbodyType2D.Kinematic;
 		arrowShot = false;
 		arrowPrepared = false;
@@ -236,20 +236,20 @@ public class BowControl : MonoBehaviour
 
 	public void ShootArrow(bool isAuto)
 	{
-		Vector3 eulerAngles = base.transform.rotation.eulerAngles;
+		Vector3 eulerAngles = transform.rotation.eulerAngles;
 		// The lower bound means even a tiny draw fires with length 0.2.
 		length = Mathf.Clamp(length, 0.2f, 1f);
 		// The impulse is (90 * length, 1) in the bow's frame, turned by its rotation, and then y
 		// is scaled by 1.2. With length 0.5 and an unrotated bow, that gives (45, 1.2).
-		Vector3 vector = Quaternion.Euler(new Vector3(eulerAngles.x, eulerAngles.y, eulerAngles.z)) * new Vector3(90f * length, 1f, 0f);
+		Vector3 force = Quaternion.Euler(new Vector3(eulerAngles.x, eulerAngles.y, eulerAngles.z)) * new Vector3(90f * length, 1f, 0f);
 		if (arrow != null)
 		{
 			arrowShot = true;
 			// Moving the arrow under the pool root detaches it from the bow, so it flies on its
 			// own.
-			arrow.transform.parent = global::PathologicalGames.PoolManager.Pools["Pool"].transform;
+			arrow.transform.parent = PathologicalGames.PoolManager.Pools["Pool"].transform;
 			arrowControl.rig.bodyType = RigidbodyType2D.Dynamic;
-			arrowControl.rig.AddForce(new Vector3(vector.x, vector.y * 1.2f), ForceMode2D.Impulse);
+			arrowControl.rig.AddForce(new Vector3(force.x, force.y * 1.2f), ForceMode2D.Impulse);
 			arrowControl.isReleaseBow = true;
 			arrowPrepared = false;
 			stringPullout = stringRestPosition;
@@ -271,24 +271,24 @@ public class BowControl : MonoBehaviour
 			character.RotationHead(new Vector3(0f, 0f, mAngleZHead));
 			// The bow looks from its own position toward rightArmyNeo; x and y of the quaternion
 			// are zeroed and 90 degrees is added around z.
-			mAngleZBow = Quaternion.LookRotation(character.rightArmyNeo.transform.position - base.transform.position, Vector3.forward);
+			mAngleZBow = Quaternion.LookRotation(character.rightArmyNeo.transform.position - transform.position, Vector3.forward);
 			mAngleZBow.x = 0f;
 			mAngleZBow.y = 0f;
 			mAngleZBow.eulerAngles += new Vector3(0f, 0f, 90f);
-			base.transform.eulerAngles = mAngleZBow.eulerAngles;
+			transform.eulerAngles = mAngleZBow.eulerAngles;
 			mPosX = mPositionTouch.x;
 			mPosY = mPositionTouch.y;
 			// The vector runs from the current point back to the touch start, so pulling left and
 			// down gives an mAngleZ between 0 and 90.
-			Vector2 vector = new Vector2(mLastPosition.x - mPosX, mLastPosition.y - mPosY) * mSensity;
+			Vector2 diff = new Vector2(mLastPosition.x - mPosX, mLastPosition.y - mPosY) * mSensity;
 			// A zero drag keeps the last angle instead of using Atan2(0, 0).
-			if (vector.x != 0f || vector.y != 0f)
+			if (diff.x != 0f || diff.y != 0f)
 			{
-				mAngleZ = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
+				mAngleZ = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
 			}
 			// A 2-unit drag times 1.2 is 2.4, and divided by 5 it is 0.48, under the 0.5 cap. The
 			// string middle then goes to x = -0.92 and the arrow to local x = 0.4 - 0.48 = -0.08.
-			length = vector.magnitude / 5f;
+			length = diff.magnitude / 5f;
 			length = Mathf.Clamp(length, 0f, 0.5f);
 			stringPullout = new Vector3(-(0.44f + length), -0.06f, 0f);
 			mArrowPosition = arrow.transform.localPosition;
@@ -403,16 +403,16 @@ public class BowControl : MonoBehaviour
 		mAngleZAI = Random.Range(-70, 20);
 		// Values of 1.0 to 2.9 are always above the cap, so length ends at 0.5 on every draw and
 		// passes the length > 0.4 checks in ShootAI.
-		length = (float)Random.Range(10, 30) * 0.1f;
+		length = Random.Range(10, 30) * 0.1f;
 		length = Mathf.Clamp(length, 0f, 0.5f);
 		mHaveArrow = true;
 		// At mPercentTarget 0, a roll of 0 still counts, so the chance is 1 in 100; at 20 it is 21
 		// in 100.
-		if ((float)Random.Range(0, 100) <= mPercentTarget)
+		if (Random.Range(0, 100) <= mPercentTarget)
 		{
 			mShootTarget = true;
-			Vector3 vector = GetParableInitialVelocity(base.transform.position, GameManager.Instance.player.transform.position);
-			mAngleZAI = Mathf.Atan2(-vector.y, -vector.x) * Mathf.Rad2Deg;
+			Vector3 velocity = GetParableInitialVelocity(transform.position, GameManager.Instance.player.transform.position);
+			mAngleZAI = Mathf.Atan2(-velocity.y, -velocity.x) * Mathf.Rad2Deg;
 		}
 		else
 		{
@@ -446,19 +446,19 @@ public class BowControl : MonoBehaviour
 			// rather than snapping. The stored angle is kept within ±60.
 			mLengthAIStep = Mathf.Lerp(mLengthAIStep, length, 0.1f);
 			mAngleAIStep = Mathf.Lerp(mAngleAIStep, mAngleZAI, 0.1f);
-			float num = mAngleAIStep * 1.4f;
-			float z = mAngleAIStep * 0.5f;
-			z = Mathf.Clamp(mAngleAIStep, -20f, 20f);
+			float angleLeftHand = mAngleAIStep * 1.4f;
+			float angleHead = mAngleAIStep * 0.5f;
+			angleHead = Mathf.Clamp(mAngleAIStep, -20f, 20f);
 			mAngleAIStep = Mathf.Clamp(mAngleAIStep, -60f, 60f);
-			num = Mathf.Clamp(num, -80f, 80f);
-			base.transform.eulerAngles = new Vector3(0f, 0f, mAngleAIStep);
-			character.RotationLeftHand(new Vector3(0f, 0f, num));
-			character.RotationHead(new Vector3(0f, 0f, z));
+			angleLeftHand = Mathf.Clamp(angleLeftHand, -80f, 80f);
+			transform.eulerAngles = new Vector3(0f, 0f, mAngleAIStep);
+			character.RotationLeftHand(new Vector3(0f, 0f, angleLeftHand));
+			character.RotationHead(new Vector3(0f, 0f, angleHead));
 			// Signs are mirrored from LaucherArrow: the string middle goes to x = -(0.44 - step)
 			// and the arrow to -0.4 + step.
 			stringPullout = new Vector3(-(0.44f - mLengthAIStep), -0.06f, 0f);
 			mArrowPosition = arrow.transform.localPosition;
-			mArrowPosition.x = 0f - arrowStartX + mLengthAIStep;
+			mArrowPosition.x = -arrowStartX + mLengthAIStep;
 			arrow.transform.localPosition = mArrowPosition;
 			character.RotationRightHand(arrow.transform.rotation, arrow.transform.position - new Vector3(Mathf.Cos(arrow.transform.eulerAngles.z * Mathf.Deg2Rad), Mathf.Sin(arrow.transform.eulerAngles.z * Mathf.Deg2Rad), 0f));
 			DrawBowString();
@@ -472,15 +472,15 @@ public class BowControl : MonoBehaviour
 		{
 			// Targeted shots set the velocity directly, using the ballistic solution with x scaled
 			// by 1.31.
-			Vector3 vector = GetParableInitialVelocity(base.transform.position, GameManager.Instance.player.transform.position);
-			Vector3 vector2 = new Vector3(vector.x * 1.31f, vector.y);
+			Vector3 velocity = GetParableInitialVelocity(transform.position, GameManager.Instance.player.transform.position);
+			Vector3 targetVelocity = new Vector3(velocity.x * 1.31f, velocity.y);
 			arrowShot = true;
-			arrow.transform.parent = global::PathologicalGames.PoolManager.Pools["Pool"].transform;
+			arrow.transform.parent = PathologicalGames.PoolManager.Pools["Pool"].transform;
 			arrowControl.rig.bodyType = RigidbodyType2D.Dynamic;
 			arrowControl.isReleaseBow = true;
 			if (length > 0.4f)
 			{
-				arrowControl.rig.velocity = vector2;
+				arrowControl.rig.velocity = targetVelocity;
 			}
 			arrowPrepared = false;
 			stringPullout = stringRestPosition;
@@ -501,14 +501,14 @@ public class BowControl : MonoBehaviour
 		Vector3 eulerAngles = arrow.transform.rotation.eulerAngles;
 		// The impulse runs along the arrow's own facing with strength 15 * length, which is 7.5
 		// for the fixed length 0.5.
-		Vector3 vector3 = Quaternion.Euler(new Vector3(eulerAngles.x, eulerAngles.y, eulerAngles.z)) * new Vector3(15f * length, 0f, 0f);
+		Vector3 force = Quaternion.Euler(new Vector3(eulerAngles.x, eulerAngles.y, eulerAngles.z)) * new Vector3(15f * length, 0f, 0f);
 		arrowShot = true;
-		arrow.transform.parent = global::PathologicalGames.PoolManager.Pools["Pool"].transform;
+		arrow.transform.parent = PathologicalGames.PoolManager.Pools["Pool"].transform;
 		arrowControl.rig.bodyType = RigidbodyType2D.Dynamic;
 		arrowControl.isReleaseBow = true;
 		if (length > 0.4f)
 		{
-			arrowControl.rig.AddForce(new Vector3(vector3.x, vector3.y), ForceMode2D.Impulse);
+			arrowControl.rig.AddForce(new Vector3(force.x, force.y), ForceMode2D.Impulse);
 		}
 		arrowPrepared = false;
 		stringPullout = stringRestPosition;
@@ -529,59 +529,59 @@ public class BowControl : MonoBehaviour
 	/// </summary>
 	public Vector2 GetParableInitialVelocity(Vector3 origin, Vector3 target, float offsetY = 0f)
 	{
-		float magnitude = Physics2D.gravity.magnitude;
-		float num = Mathf.Abs(target.y - origin.y + offsetY);
-		float num2 = Mathf.Abs(target.x - origin.x);
-		float num3 = 0f;
-		float num4 = 0f;
-		float num5 = 0f;
+		float gravity = Physics2D.gravity.magnitude;
+		float height = Mathf.Abs(target.y - origin.y + offsetY);
+		float distanceX = Mathf.Abs(target.x - origin.x);
+		float velocityY = 0f;
+		float time = 0f;
+		float velocityX = 0f;
 		// The floors on height and gravity keep the roots and divisions away from zero.
-		if (num < 0.1f)
+		if (height < 0.1f)
 		{
-			num = 0.1f;
+			height = 0.1f;
 		}
-		if (magnitude < 0.1f)
+		if (gravity < 0.1f)
 		{
-			magnitude = 0.1f;
+			gravity = 0.1f;
 		}
 		// Target more than 1 above: vy = sqrt(2gh) just reaches that height at the top of the arc,
 		// after t = vy / g.
 		if (target.y - origin.y > 1f)
 		{
-			num3 = Mathf.Sqrt(2f * magnitude * num);
-			num4 = num3 / magnitude;
-			num5 = num2 / num4;
+			velocityY = Mathf.Sqrt(2f * gravity * height);
+			time = velocityY / gravity;
+			velocityX = distanceX / time;
 		}
 		else if (target.y - origin.y < -1f)
 		{
 			// Target more than 1 below: the arrow is launched flat, with vx = dx / sqrt(2h / g),
 			// the fall time.
-			num3 = 0f;
-			num4 = Mathf.Sqrt(2f * num / magnitude);
-			num5 = num2 / num4;
+			velocityY = 0f;
+			time = Mathf.Sqrt(2f * height / gravity);
+			velocityX = distanceX / time;
 		}
 		else
 		{
 			// Near the same height: the apex is set to a quarter of dx and the flight time covers
 			// up and down, 2vy / g, which makes vx equal to vy. With g = 9.81 and dx = 8, h = 2
 			// and both parts are about 6.26.
-			num = num2 / 4f;
-			num3 = Mathf.Sqrt(2f * magnitude * num);
-			num4 = 2f * num3 / magnitude;
-			num5 = num2 / num4;
+			height = distanceX / 4f;
+			velocityY = Mathf.Sqrt(2f * gravity * height);
+			time = 2f * velocityY / gravity;
+			velocityX = distanceX / time;
 		}
 		// A zero result, or one with NaN in it, returns Vector2.zero.
-		if (num3 == 0f && num5 == 0f)
+		if (velocityY == 0f && velocityX == 0f)
 		{
 			return Vector2.zero;
 		}
-		if (target.x - origin.x > 0f && !float.IsNaN(num3) && !float.IsNaN(num5))
+		if (target.x - origin.x > 0f && !float.IsNaN(velocityY) && !float.IsNaN(velocityX))
 		{
-			return new Vector2(num5, num3);
+			return new Vector2(velocityX, velocityY);
 		}
-		if (!float.IsNaN(num3) && !float.IsNaN(num5))
+		if (!float.IsNaN(velocityY) && !float.IsNaN(velocityX))
 		{
-			return new Vector2(0f - num5, num3);
+			return new Vector2(-velocityX, velocityY);
 		}
 		return Vector2.zero;
 	}
@@ -594,11 +594,11 @@ public class BowControl : MonoBehaviour
 		stringPullout = stringRestPosition;
 		DrawBowString();
 		rig.bodyType = RigidbodyType2D.Dynamic;
-		base.transform.SetParent(null);
+		transform.SetParent(null);
 		arrowShot = true;
 		if (arrow != null)
 		{
-			arrow.transform.parent = global::PathologicalGames.PoolManager.Pools["Pool"].transform;
+			arrow.transform.parent = PathologicalGames.PoolManager.Pools["Pool"].transform;
 			arrowControl.rig.bodyType = RigidbodyType2D.Dynamic;
 		}
 		arrow = null;

@@ -23,13 +23,12 @@ public class CharRunCollision : MonoBehaviour {
 			other.transform.SetParent(this.gameObject.transform);
 			other.gameObject.GetComponent<ArrowControl> ().SetCollider (this.gameObject.transform, false);
 			switch (type) {
-			// The 2D velocity is cast to Vector3, so z is 0.
-			case TYPE_COLLISION.HEAD: character.SetCollisionHead((Vector3)other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl>());break;
-			case TYPE_COLLISION.LEFT_HAND: character.SetCollisionHandLeft ((Vector3)other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
-			case TYPE_COLLISION.LEFT_LEG: character.SetCollisionLegLeft ((Vector3)other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
-			case TYPE_COLLISION.RIGHT_HAND: character.SetCollisionHandRight ((Vector3)other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
-			case TYPE_COLLISION.BODY: character.SetCollisionBody ((Vector3)other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
-			case TYPE_COLLISION.RIGHT_LEG: character.SetCollisionLegRight ((Vector3)other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
+			case TYPE_COLLISION.HEAD: character.SetCollisionHead(other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl>());break;
+			case TYPE_COLLISION.LEFT_HAND: character.SetCollisionHandLeft (other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
+			case TYPE_COLLISION.LEFT_LEG: character.SetCollisionLegLeft (other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
+			case TYPE_COLLISION.RIGHT_HAND: character.SetCollisionHandRight (other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
+			case TYPE_COLLISION.BODY: character.SetCollisionBody (other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
+			case TYPE_COLLISION.RIGHT_LEG: character.SetCollisionLegRight (other.gameObject.GetComponent<Rigidbody2D> ().velocity, other.gameObject.GetComponent<ArrowControl> ()); break;
 			}
 		}
 	}
