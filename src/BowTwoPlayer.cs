@@ -68,7 +68,7 @@ public class BowTwoPlayer : MonoBehaviour
         character.rightArm.SetActive(false);
         stringReleaseSoundPlayed = false;
         arrowSwooshSoundPlayed = false;
-        arrow = ((Transform)PathologicalGames.PoolManager.Pools["Pool"].Spawn("ArrowTwoPlayer")).gameObject;
+        arrow = PathologicalGames.PoolManager.Pools["Pool"].Spawn("ArrowTwoPlayer").gameObject;
         arrow.transform.parent = gameObject.transform;
         if (playerNumber == 1)
         {
@@ -94,8 +94,7 @@ public class BowTwoPlayer : MonoBehaviour
 
     public void ShootArrow()
     {
-        Vector3 rotOrg;
-        rotOrg = transform.rotation.eulerAngles;
+        Vector3 rotOrg = transform.rotation.eulerAngles;
 
 
         length = Mathf.Clamp(length, 0.1f, 0.5f);
@@ -117,8 +116,7 @@ public class BowTwoPlayer : MonoBehaviour
 
     public void ShootArrowPlayer2()
     {
-        Vector3 rotOrg;
-        rotOrg = transform.rotation.eulerAngles;
+        Vector3 rotOrg = transform.rotation.eulerAngles;
 
 
         length = Mathf.Clamp(length, 0.1f, 0.5f);

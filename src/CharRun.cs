@@ -76,9 +76,8 @@ public class CharRun : CharacterBase {
 	}
 
 	public void RandomItemArmorHead() {
-		ItemType type = ItemType.Limit;
 		// Random.Range with ints excludes the upper bound, so this yields values 2 through 7.
-		type = (ItemType)Random.Range(2, 8);
+		ItemType type = (ItemType)Random.Range(2, 8);
 		AddItem (type);
 	}
 

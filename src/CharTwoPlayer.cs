@@ -154,7 +154,6 @@ public class CharTwoPlayer : CharacterBase
 
     public void RotationHead(Vector3 eulerAngle)
     {
-        eulerAngle.z = (eulerAngle.z);
         head.transform.eulerAngles = eulerAngle;
     }
 

@@ -130,7 +130,6 @@ public class Character : CharacterBase
     }
     public void RotationHead(Vector3 eulerAngle)
     {
-        eulerAngle.z = eulerAngle.z;
         head.transform.eulerAngles = eulerAngle;
     }
     public override void Dead()

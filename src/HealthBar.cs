@@ -52,7 +52,7 @@ public class HealthBar : MonoBehaviour {
 		{
 			m_MyColor = Color.yellow;
 		}
-		else if (ValueIn >= (float)0.3)
+		else if (ValueIn >= 0.3f)
 		{
 			m_MyColor = Color.red;
 		}

@@ -87,12 +87,8 @@ public class MagicBall : MonoBehaviour
         List<Vector3> lstPos = new List<Vector3>();
         for (float k = 0.0f; k < 1.0f; k = k + 0.1f)
         {
-            Vector3 p1 = new Vector3(0, 0, 0);
-            Vector3 p2 = new Vector3(0, 0, 0);
-
-
-            p2 = (1 - k) * ((1 - k) * fromPos + k * ctrlPos) + k * ((1 - k) * ctrlPos + k * toPos);
-            lstPos.Add(p2);
+            Vector3 point = (1 - k) * ((1 - k) * fromPos + k * ctrlPos) + k * ((1 - k) * ctrlPos + k * toPos);
+            lstPos.Add(point);
         }
         lstPos.Add(toPos);
         return lstPos;

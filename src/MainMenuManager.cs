@@ -41,8 +41,7 @@ public class MainMenuManager : MonoBehaviour
     public void ButtonRate()
     {
         SoundManager.Instance.PlaySfx(SoundType.Click);
-        string link = string.Empty;
-        link = ANDROIDURL + "com.example.archersfunny";
+        string link = ANDROIDURL + "com.example.archersfunny";
         Application.OpenURL(link);
         FBAnalytics.Instance.OnClickButton("BtnRate");
     }

@@ -64,8 +64,7 @@ public class PanelResult : MonoBehaviour
     public void BtnRate()
     {
         SoundManager.Instance.PlaySfx(SoundType.Click);
-        string link = string.Empty;
-        link = ANDROIDURL + "com.example.archersfunny";
+        string link = ANDROIDURL + "com.example.archersfunny";
         Application.OpenURL(link);
     }
     public void BtnLeaderboard()

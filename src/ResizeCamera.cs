@@ -15,11 +15,8 @@ public class ResizeCamera : MonoBehaviour
 
     void Resize()
     {
-        float screenDefaultWizeSize = mCamera.orthographicSize;
-
         var size = bgResize.bounds.size;
 
-        float width = size.x;
         float height = size.y;
 
         float screenWidth = height * mCamera.aspect;

@@ -33,7 +33,7 @@ public class StarControl : MonoBehaviour
         {
             other.gameObject.GetComponent<ArrowTwoPlayer>().RandomItem();
             other.gameObject.SetActive(false);
-            GameObject vfxItem = ((Transform)PathologicalGames.PoolManager.Pools["Pool"].Spawn("GetItem")).gameObject;
+            GameObject vfxItem = PathologicalGames.PoolManager.Pools["Pool"].Spawn("GetItem").gameObject;
             vfxItem.transform.position = transform.position;
             gameObject.SetActive(false);
         }

@@ -79,8 +79,7 @@ public class TwoPlayerResult : MonoBehaviour
     public void ButtonRate()
     {
         SoundManager.Instance.PlaySfx(SoundType.Click);
-        string url = string.Empty;
-        url = "market://details?id=com.example.archersgame";
+        string url = "market://details?id=com.example.archersgame";
         Application.OpenURL(url);
     }
 }

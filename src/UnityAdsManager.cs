@@ -86,7 +86,6 @@ public class UnityAdsManager : MonoBehaviour
 
     void ShowRewardVideoCallback(ShowResult results)
     {
-        string mesage = string.Empty;
         switch (results)
         {
             // Only a Finished result pays out, through whichever handler sits in the slot when the
@@ -102,7 +101,6 @@ public class UnityAdsManager : MonoBehaviour
             case ShowResult.Failed:
                 {
                     Debug.Log("Ad failed");
-                    mesage = "Watching video is not complete!";
                     UIManager.Instance.panelQuest.Init("Watching video is not complete");
                     break;
                 }
