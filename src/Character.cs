@@ -164,17 +164,17 @@ public class Character : CharacterBase
             GameManager.Instance.AddScore(1);
             GameManager.Instance.AddCoin(1);
 
-            Vector3 temp = transform.position;
-            temp.y += 1f;
+            Vector3 posText = transform.position;
+            posText.y += 1f;
             if (typeCollision == TYPE_COLLISION.HEAD)
             {
                 GameManager.Instance.AddScore(1);
                 GameManager.Instance.AddCoin(1);
-                PathologicalGames.PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(temp, "Headshot +2");
+                PathologicalGames.PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(posText, "Headshot +2");
             }
             else
             {
-                PathologicalGames.PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(temp, "+1");
+                PathologicalGames.PoolManager.Pools["PoolText"].Spawn("TextCoin").GetComponent<TextDamage>().Init(posText, "+1");
                 
             }
             GameManager.Instance.lstEnemy.Remove(this);

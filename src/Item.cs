@@ -26,9 +26,9 @@ public class Item : MonoBehaviour
     {
         if (other.gameObject.layer == 10)
         {
-            ArrowControl tmp = other.GetComponent<ArrowControl>();
+            ArrowControl arrow = other.GetComponent<ArrowControl>();
 
-            if (tmp.isCollision == true)
+            if (arrow.isCollision == true)
             {
                 return;
             }
@@ -37,7 +37,7 @@ public class Item : MonoBehaviour
             {
                 case ItemType.Apple:
                     GameManager.Instance.player.AddHealth();
-                    tmp.Reset();
+                    arrow.Reset();
                     PoolManager.Pools["PoolText"].Spawn("PlayerRecover").position = transform.position;
                     gameObject.SetActive(false);
                     SoundManager.Instance.PlaySfx(SoundType.Recovery);
@@ -48,7 +48,7 @@ public class Item : MonoBehaviour
                 case ItemType.ArmorHead4:
                 case ItemType.ArmorHead5:
                 case ItemType.ArmorHead6:
-                    if (tmp.GetType() == TYPE_ARROW.Explosion)
+                    if (arrow.GetType() == TYPE_ARROW.Explosion)
                     {
                         mCharacter.Explostion();
                         return;
@@ -63,10 +63,10 @@ public class Item : MonoBehaviour
                     }
 
                     other.GetComponent<Rigidbody2D>().velocity *= -0.1f;
-                    tmp.isCollision = true;
+                    arrow.isCollision = true;
                     break;
                 case ItemType.Shield:
-                    if (tmp.GetType() == TYPE_ARROW.Explosion)
+                    if (arrow.GetType() == TYPE_ARROW.Explosion)
                     {
                         mCharacter.Explostion();
                         return;
@@ -87,7 +87,7 @@ public class Item : MonoBehaviour
                     }
 
                     other.GetComponent<Rigidbody2D>().velocity *= -0.1f;
-                    tmp.isCollision = true;
+                    arrow.isCollision = true;
                     break;
             }
         }

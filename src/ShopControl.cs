@@ -19,19 +19,19 @@ public class ShopControl : MonoBehaviour
         gameObject.GetComponent<UIObjectMove>().FadeIn(false);
         for (int i = 0; i < transform.GetChild(0).childCount; i++)
         {
-            UIObjectMove tmp = transform.GetChild(0).GetChild(i).GetComponent<UIObjectMove>();
-            if (tmp != null)
+            UIObjectMove uiMove = transform.GetChild(0).GetChild(i).GetComponent<UIObjectMove>();
+            if (uiMove != null)
             {
-                tmp.FadeIn(false);
+                uiMove.FadeIn(false);
             }
         }
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            UIObjectMove tmp = transform.GetChild(i).GetComponent<UIObjectMove>();
-            if (tmp != null)
+            UIObjectMove uiMove = transform.GetChild(i).GetComponent<UIObjectMove>();
+            if (uiMove != null)
             {
-                tmp.FadeIn(false);
+                uiMove.FadeIn(false);
             }
         }
 
@@ -62,19 +62,19 @@ public class ShopControl : MonoBehaviour
         SoundManager.Instance.PlaySfx(SoundType.Click);
         for (int i = 0; i < transform.GetChild(0).childCount; i++)
         {
-            UIObjectMove tmp = transform.GetChild(0).GetChild(i).GetComponent<UIObjectMove>();
-            if (tmp != null)
+            UIObjectMove uiMove = transform.GetChild(0).GetChild(i).GetComponent<UIObjectMove>();
+            if (uiMove != null)
             {
-                tmp.FadeOut(false);
+                uiMove.FadeOut(false);
             }
         }
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            UIObjectMove tmp = transform.GetChild(i).GetComponent<UIObjectMove>();
-            if (tmp != null)
+            UIObjectMove uiMove = transform.GetChild(i).GetComponent<UIObjectMove>();
+            if (uiMove != null)
             {
-                tmp.FadeOut(false);
+                uiMove.FadeOut(false);
             }
         }
         UIManager.Instance.panelMainMenu.SetActive(true);

@@ -4,8 +4,7 @@
  * through AddScore, which updates that player's score label, arms a random number of traps the
  * first time either score passes five, and calls Win, which ends the round, once either score
  * reaches ten. While the round is played, Update counts play time and spawns a pooled star every
- * twenty seconds. Only the first instance becomes
- * Instance, and later copies destroy themselves.
+ * twenty seconds. Only the first instance becomes Instance, and later copies destroy themselves.
  */
 using PathologicalGames;
 using Plugin;
@@ -122,23 +121,23 @@ public class TwoPlayerManager : MonoBehaviour
         {
             if (!mHaveTrap)
             {
-                // Integer Random.Range excludes its upper bound, so temp is 1, 2 or 3, which maps
-                // to 3, 5 or 6 traps. arrTrap must therefore hold at least six entries.
-                int temp = Random.Range(1, 4);
-                if (temp == 1)
+                // Integer Random.Range excludes its upper bound, so numberTrap is 1, 2 or 3, which
+                // maps to 3, 5 or 6 traps. arrTrap must therefore hold at least six entries.
+                int numberTrap = Random.Range(1, 4);
+                if (numberTrap == 1)
                 {
-                    temp = 3;
+                    numberTrap = 3;
                 }
-                else if (temp == 2)
+                else if (numberTrap == 2)
                 {
-                    temp = 5;
+                    numberTrap = 5;
                 }
                 else
                 {
-                    temp = 6;
+                    numberTrap = 6;
                 }
 
-                for (int i = 0; i < temp; i++)
+                for (int i = 0; i < numberTrap; i++)
                 {
                     arrTrap[i].Init();
                 }
