@@ -131,7 +131,7 @@ public class BowControl : MonoBehaviour
 		bowStringLinerenderer.SetPosition(0, bowStringPosition[0]);
 		bowStringLinerenderer.SetPosition(1, bowStringPosition[1]);
 		bowStringLinerenderer.SetPosition(2, bowStringPosition[2]);
-		arrowStartX = 0.4f;
+		arrowStartX = GameConfig.arrowStartX;
 		stringPullout = stringRestPosition;
 		mAngleZAI = Random.Range(-60, 60);
 		mAIAngle = transform.eulerAngles;
@@ -296,7 +296,7 @@ public class BowControl : MonoBehaviour
 			arrow.transform.localPosition = mArrowPosition;
 			// The right hand is placed 0.75 units behind the arrow along its heading.
 			character.RotationRightHand(arrow.transform.rotation, arrow.transform.position - new Vector3(Mathf.Cos(arrow.transform.eulerAngles.z * Mathf.Deg2Rad) * 0.75f, Mathf.Sin(arrow.transform.eulerAngles.z * Mathf.Deg2Rad) * 0.75f, 0f));
-			if (mTimeHold >= 1f)
+			if (mTimeHold >= GameConfig.timeHold)
 			{
 				// The bow type's numeric value is used directly as the arrow sub type.
 				arrowControl.SetSubType((TYPE_ARROW)bowType);

@@ -348,7 +348,7 @@ public class CharacterBase : MonoBehaviour
         hinge.connectedBody = rigConnect;
         hinge.anchor = anchor;
         hinge.autoConfigureConnectedAnchor = true;
-        hinge.breakForce = 8000;
+        hinge.breakForce = GameConfig.HingeForceBreak;
         if (useLimit)
         {
             hinge.limits = angle;
@@ -550,13 +550,13 @@ public class CharacterBase : MonoBehaviour
         mAttackEffect = true;
         if (isSubState)
         {
-            mTimeSubEffect = 1.0f;
+            mTimeSubEffect = GameConfig.timeEffect;
             subState = CHAR_STATE.FIRE;
         }
         else
         {
             state = CHAR_STATE.FIRE;
-            mTimeEffect = 1.0f;
+            mTimeEffect = GameConfig.timeEffect;
         }
     }
     private void Posion(bool isSubState)
@@ -564,13 +564,13 @@ public class CharacterBase : MonoBehaviour
         mAttackEffect = true;
         if (isSubState)
         {
-            mTimeSubEffect = 1.0f;
+            mTimeSubEffect = GameConfig.timeEffect;
             subState = CHAR_STATE.POSION;
         }
         else
         {
             state = CHAR_STATE.POSION;
-            mTimeEffect = 1.0f;
+            mTimeEffect = GameConfig.timeEffect;
         }
     }
 
@@ -579,13 +579,13 @@ public class CharacterBase : MonoBehaviour
         if (isSubState)
         {
             subState = state;
-            mTimeSubEffect = 1.0f;
+            mTimeSubEffect = GameConfig.timeEffect;
             state = CHAR_STATE.FREEZE;
-            mTimeEffect = 5.0f;
+            mTimeEffect = GameConfig.timeFreeze;
         }
         else
         {
-            mTimeEffect = 5.0f;
+            mTimeEffect = GameConfig.timeFreeze;
             state = CHAR_STATE.FREEZE;
         }
         

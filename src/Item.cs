@@ -24,7 +24,7 @@ public class Item : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.layer == 10)
+        if (other.gameObject.layer == GameConfig.LayerArrow)
         {
             ArrowControl arrow = other.GetComponent<ArrowControl>();
 

@@ -58,7 +58,7 @@ public class MagicBall : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.layer == 8)
+        if (other.gameObject.layer == GameConfig.LayerBody)
         {
             if (other.GetComponent<CharacterCollider>() != null)
             {

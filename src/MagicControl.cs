@@ -273,7 +273,7 @@ public class MagicControl : CharacterBase
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.layer==10)
+        if (other.gameObject.layer==GameConfig.LayerArrow)
         {
             if (this.mNumberTeleport>=3 || this.mIsCanTeleport==false)
             {

@@ -69,7 +69,7 @@ public class TwoPlayerManager : MonoBehaviour
         timePlay += Time.deltaTime;
         // The timer restarts at zero on each spawn, so for example at 20.01 s a star appears and
         // counting begins again from 0.
-        if (timePlay > 20)
+        if (timePlay > GameConfig.timeInitStar)
         {
             mHaveStar = true;
             timePlay = 0;
