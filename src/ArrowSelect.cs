@@ -14,7 +14,7 @@ public class ArrowSelect : MonoBehaviour
         imgIcon.sprite = GameManager.Instance.arrIconArrow[(int)type];
         imgSelect.SetActive(false);
         isSelected = false;
-        if (type == TYPE_ARROW.Null || (int)type == 0)
+        if (type == TYPE_ARROW.Null || type == TYPE_ARROW.Default)
         {
             txtCount.text = string.Empty;
         }
@@ -24,7 +24,7 @@ public class ArrowSelect : MonoBehaviour
     }
     public void OnClick()
     {
-        if(!isSelected && PlayerPrefs.GetInt(type.ToString()) > 0 || (int)type == 0)
+        if(!isSelected && PlayerPrefs.GetInt(type.ToString()) > 0 || type == TYPE_ARROW.Default)
         {       
             GameManager.Instance.SetArrowType(type);
             for (int i = 0; i < UIManager.Instance.panelInGame.arrArrowButton.Length; i++)
@@ -35,7 +35,7 @@ public class ArrowSelect : MonoBehaviour
             isSelected = true;
             imgSelect.SetActive(true);
         }
-        else if((int)type == 0)
+        else if(type == TYPE_ARROW.Default)
         {
 
         }
@@ -49,7 +49,7 @@ public class ArrowSelect : MonoBehaviour
     }
     public void DeSelect()
     {
-        if ((int)type == 0) return;
+        if (type == TYPE_ARROW.Default) return;
         isSelected = false;
         imgSelect.SetActive(false);
         UIManager.Instance.panelInGame.arrArrowButton[0].imgSelect.SetActive(true);

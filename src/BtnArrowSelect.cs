@@ -15,17 +15,17 @@ public class BtnArrowSelect : MonoBehaviour
     public void OnClick()
     {
         SoundManager.Instance.PlaySfx(SoundType.Click);
-        if ((int)type != 0)
+        if (type != TYPE_ARROW.Default)
         {
             type = TYPE_ARROW.Null;
-            img.sprite = GameManager.Instance.arrIconArrow[5];
+            img.sprite = GameManager.Instance.arrIconArrow[(int)TYPE_ARROW.Null];
             if(UIManager.Instance.panelShop.btnArrowSelect2.type == TYPE_ARROW.Null)
             {
-                PlayerPrefs.SetInt("Arrow1", 5);
+                PlayerPrefs.SetInt("Arrow1", (int)TYPE_ARROW.Null);
             }
             if (UIManager.Instance.panelShop.btnArrowSelect3.type == TYPE_ARROW.Null)
             {
-                PlayerPrefs.SetInt("Arrow2", 5);
+                PlayerPrefs.SetInt("Arrow2", (int)TYPE_ARROW.Null);
             }
         }
     }
