@@ -97,8 +97,8 @@ public class CharRun : CharacterBase {
 
 	public void AddItem (ItemType type) {
 		Item item = PoolManager.Pools [GameConfig.TextPool].Spawn (type.ToString ()).GetComponent<Item> ();
-		Vector3 defaulPos = new Vector3 ((transform.position.x - 0.12f), transform.position.y + 0.78f, transform.position.z);
-		item.Init (defaulPos);
+		Vector3 defaultPos = new Vector3 ((transform.position.x - 0.12f), transform.position.y + 0.78f, transform.position.z);
+		item.Init (defaultPos);
 		item.transform.SetParent (head.transform);
 		item.spriteRender.flipX = true;
 		item.SetOwner (this);
